@@ -1,0 +1,65 @@
+// Stand-in for NGUI's UIEventListener: per-object touch delegates, and Press, the stand-in's touch input.
+using UnityEngine;
+
+/// <summary>
+/// Holds the touch delegates of one object. There is no screen input in the stand-in: the host and
+/// the tests touch an object with <see cref="Press"/>.
+/// </summary>
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+    public VoidDelegate onDragOver;
+    public VoidDelegate onDragOut;
+
+    /// <summary>
+    /// The listener of the object, added on first use.
+    /// </summary>
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null)
+        {
+            listener = go.AddComponent<UIEventListener>();
+        }
+        return listener;
+    }
+
+    /// <summary>
+    /// Stand-in only: one touch on the object, as NGUI's input would send it: onPress(go, true),
+    /// onPress(go, false), then onClick(go). An inactive object, or one whose UIButton is disabled,
+    /// takes no touch.
+    /// </summary>
+    public static void Press(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy)
+        {
+            return;
+        }
+        UIButton button = go.GetComponent<UIButton>();
+        if (button != null && !button.isEnabled)
+        {
+            return;
+        }
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null || !listener.enabled)
+        {
+            return;
+        }
+        if (listener.onPress != null)
+        {
+            listener.onPress(go, true);
+        }
+        if (listener.onPress != null)
+        {
+            listener.onPress(go, false);
+        }
+        if (listener.onClick != null)
+        {
+            listener.onClick(go);
+        }
+    }
+}

@@ -1,0 +1,200 @@
+// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenRotation, TweenAlpha): linear, ticked by Update.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Base of NGUI's tweens. A tween runs while it is enabled: after its delay it moves its factor
+/// from 0 to 1 (or back when played in reverse) over its duration, in unscaled time unless
+/// <see cref="ignoreTimeScale"/> is false. A Once tween then disables itself and runs onFinished.
+/// </summary>
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style
+    {
+        Once,
+        Loop,
+        PingPong,
+    }
+
+    /// <summary>The tween whose onFinished is running.</summary>
+    public static UITweener current;
+
+    public Style style = Style.Once;
+    public float duration = 1f;
+    public float delay = 0f;
+    public bool ignoreTimeScale = true;
+    /// <summary>UIPlayTween plays only the tweens of its group.</summary>
+    public int tweenGroup = 0;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    /// <summary>One-shot callbacks of the current play (UIPlayTween waits on them).</summary>
+    internal List<Action> finishedOnce = new List<Action>();
+
+    private float _factor;
+    private float _direction = 1f;
+    private float _delayLeft;
+
+    /// <summary>How far the tween has run, 0 to 1.</summary>
+    public float tweenFactor
+    {
+        get { return _factor; }
+        set { _factor = Mathf.Clamp01(value); Sample(_factor, false); }
+    }
+
+    public void PlayForward()
+    {
+        Play(true);
+    }
+
+    public void PlayReverse()
+    {
+        Play(false);
+    }
+
+    /// <summary>
+    /// Plays from where the tween stands, towards 1 (forward) or 0.
+    /// </summary>
+    public void Play(bool forward)
+    {
+        _direction = forward ? 1f : -1f;
+        _delayLeft = delay;
+        enabled = true;
+    }
+
+    /// <summary>
+    /// Puts the tween back at the start of its current direction and applies that value.
+    /// </summary>
+    public void ResetToBeginning()
+    {
+        _factor = _direction < 0f ? 1f : 0f;
+        _delayLeft = delay;
+        Sample(_factor, false);
+    }
+
+    /// <summary>
+    /// Applies the value at the factor.
+    /// </summary>
+    public void Sample(float factor, bool isFinished)
+    {
+        OnUpdate(Mathf.Clamp01(factor), isFinished);
+    }
+
+    protected abstract void OnUpdate(float factor, bool isFinished);
+
+    private void Update()
+    {
+        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        if (_delayLeft > 0f)
+        {
+            _delayLeft -= dt;
+            if (_delayLeft > 0f)
+            {
+                return;
+            }
+            dt = -_delayLeft;
+        }
+
+        _factor += (duration > 0f ? dt / duration : 1f) * _direction;
+        if (style == Style.Loop && (_factor > 1f || _factor < 0f))
+        {
+            _factor -= (float)Math.Floor(_factor);
+        }
+        else if (style == Style.PingPong && (_factor > 1f || _factor < 0f))
+        {
+            _factor = _factor > 1f ? 2f - _factor : -_factor;
+            _direction = -_direction;
+        }
+
+        if (style == Style.Once && (_factor >= 1f || _factor <= 0f))
+        {
+            _factor = Mathf.Clamp01(_factor);
+            Sample(_factor, true);
+            enabled = false;
+
+            UITweener previous = current;
+            current = this;
+            Action[] once = finishedOnce.ToArray();
+            finishedOnce.Clear();
+            foreach (Action action in once)
+            {
+                action();
+            }
+            EventDelegate.Execute(onFinished);
+            current = previous;
+        }
+        else
+        {
+            Sample(_factor, false);
+        }
+    }
+}
+
+/// <summary>
+/// Moves the transform from <see cref="from"/> to <see cref="to"/>, in local or world space.
+/// </summary>
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+    public bool worldSpace;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        Vector3 value = from + (to - from) * factor;
+        if (worldSpace)
+        {
+            transform.position = value;
+        }
+        else
+        {
+            transform.localPosition = value;
+        }
+    }
+}
+
+/// <summary>
+/// Scales the transform from <see cref="from"/> to <see cref="to"/>.
+/// </summary>
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        transform.localScale = from + (to - from) * factor;
+    }
+}
+
+/// <summary>
+/// Turns the transform from the euler angles <see cref="from"/> to <see cref="to"/>.
+/// </summary>
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
+    }
+}
+
+/// <summary>
+/// Fades the alpha of the object's widget from <see cref="from"/> to <see cref="to"/>.
+/// </summary>
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null)
+        {
+            widget.alpha = from + (to - from) * factor;
+        }
+    }
+}

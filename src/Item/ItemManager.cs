@@ -5,6 +5,7 @@ using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.PlayerLocal;
 using ELROREL.Core;
 using Assets.Game.Scripts.UI;
+using Buff = Assets.Game.Scripts.PlayerLocal.Buff;
 
 namespace Assets.Game.Scripts.Item
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Game.Scripts.Golbal;
-using Assets.Game.Scripts.Controller;
 using Assets.Game.Scripts.UI;
 
 namespace Assets.Game.Scripts.PlayerLocal.Buff

@@ -11,7 +11,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 		/// <summary>
 		/// Static, so all players share one input state.
 		/// </summary>
-		public static ControlMode CONTROL_MODE = ControlMode.KEYBOARD;		// 控制模式
+		public static ControlMode CONTROL_MODE = ControlMode.Button;		// 控制模式
 		#endregion
 
 		#region 键盘输入方向

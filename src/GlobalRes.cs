@@ -133,11 +133,18 @@ namespace Assets.Game.Scripts
         }
 
         /// <summary>
-        /// The model of this game mode.
+        /// The model of this game mode, or null when there is none.
         /// </summary>
         public GameModeModel GetGameModeModel(GameModeType type)
         {
-            return GameModeModels[(int)type];
+            for (int i = 0; i < GameModeModels.Length; i++)
+            {
+                if (GameModeModels[i].type == type)
+                {
+                    return GameModeModels[i];
+                }
+            }
+            return null;
         }
 
         /// <summary>

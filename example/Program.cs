@@ -1,0 +1,102 @@
+// The host's part: plays Unity's role for the game (registers the maps, creates the start object, advances frames, touches buttons).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Assets.Game.Scripts;
+using Assets.Game.Scripts.PlayerLocal;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// Runs the game for the seconds given, pressing the named buttons at the given times:
+    /// <c>dotnet run --project example -- 30 but_Start@6</c>.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.WriteLine("usage: Example SECONDS [BUTTON@TIME ...]");
+                return 2;
+            }
+            float seconds = float.Parse(args[0], CultureInfo.InvariantCulture);
+            List<KeyValuePair<float, string>> presses = new List<KeyValuePair<float, string>>();
+            for (int i = 1; i < args.Length; i++)
+            {
+                string[] press = args[i].Split('@');
+                presses.Add(new KeyValuePair<float, string>(float.Parse(press[1], CultureInfo.InvariantCulture), press[0]));
+            }
+
+            PlaceholderMap.Register();
+            new GameObject("GameStart").AddComponent<GameStart>();
+
+            HashSet<UIBase> shown = new HashSet<UIBase>();
+            int frames = (int)(seconds / Time.fixedDeltaTime);
+            for (int frame = 1; frame <= frames; frame++)
+            {
+                Host.Step();
+                float now = frame * Time.fixedDeltaTime;
+                for (int i = presses.Count - 1; i >= 0; i--)
+                {
+                    if (presses[i].Key <= now)
+                    {
+                        Console.WriteLine("[{0,5:0.0}s] press {1}: {2}", now, presses[i].Value, Press(presses[i].Value) ? "done" : "no such button");
+                        presses.RemoveAt(i);
+                    }
+                }
+                PrintScreens(now, shown);
+                if (frame % 50 == 0)
+                {
+                    PrintPlayers(now);
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Touches the active button of that name, as a finger on the screen would.
+        /// </summary>
+        private static bool Press(string name)
+        {
+            foreach (UIEventListener listener in UnityEngine.Object.FindObjectsOfType<UIEventListener>())
+            {
+                if (listener.gameObject.name == name && listener.gameObject.activeInHierarchy)
+                {
+                    UIEventListener.Press(listener.gameObject);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static void PrintScreens(float now, HashSet<UIBase> shown)
+        {
+            HashSet<UIBase> active = new HashSet<UIBase>();
+            foreach (UIBase ui in UnityEngine.Object.FindObjectsOfType<UIBase>())
+            {
+                if (ui.gameObject.activeInHierarchy)
+                {
+                    active.Add(ui);
+                    if (!shown.Contains(ui))
+                    {
+                        Console.WriteLine("[{0,5:0.0}s] screen {1}", now, ui.GetType().Name);
+                    }
+                }
+            }
+            shown.Clear();
+            shown.UnionWith(active);
+        }
+
+        private static void PrintPlayers(float now)
+        {
+            foreach (Player player in Player.GetPlayerList())
+            {
+                Console.WriteLine("[{0,5:0.0}s]   {1,-12} {2,-10} score {3,3}  at {4}", now,
+                    player.isComputer ? (player.nickname.Length > 0 ? player.nickname : "computer") : "person",
+                    player.GetCurrentStateID(), player.score, player.myController.myTransform.position);
+            }
+        }
+    }
+}

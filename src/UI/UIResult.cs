@@ -50,6 +50,35 @@ namespace Assets.Game.Scripts.UI
             ptw_BuyCarBox.resetOnPlay = true;
         }
 
+        /// <summary>
+        /// Fills the labels, records a new best and saves; the gold box is offered only when the
+        /// ads helper reports an ad for placement 1006, the car box while gold covers its 300.
+        /// </summary>
+        public override void Reset()
+        {
+            lab_Score.text = BaseGameMode.Instance.score.ToString();
+            lab_Gold.text = GameLocalDataHelper.Instance.data.gold.ToString();
+            lab_Exit.text = LanguageHelper.Instance.GetString("EXIT");
+            lab_Ranking.text = LanguageHelper.Instance.GetString("RANKING");
+
+            gameModeConfig();
+            GameLocalDataHelper.Instance.Save();
+
+            setGetGoldBoxActive(0);
+            RaldaZoAdsHelper.Instance.CheckIsShowAdButton(1006, setGetGoldBoxActive);
+
+            bool isBuyCarBox = GameLocalDataHelper.Instance.data.gold >= 300;
+            pan_BuyCarBox.SetActive(isBuyCarBox);
+            if (isBuyCarBox)
+            {
+                lab_BuyCarBox_Text.text = 300 + LanguageHelper.Instance.GetString("GOLD");
+                ptw_BuyCarBox.Play(true);
+            }
+            guid_Arrow.SetActive(GameLocalDataHelper.Instance.data.guid == 3);
+
+            ptw_Menu.Play(true);
+        }
+
         public override void Dispose()
         {
             UIEventListener.Get(but_Exit).onPress -= new UIEventListener.BoolDelegate(onExitButtonPressHandler);

@@ -1,6 +1,7 @@
 // The host's part: stands in for the game's Unity scenes with one placeholder map built in code.
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.GameLogicSystem;
+using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Item;
 using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.Map.BombObject;
@@ -8,6 +9,7 @@ using Assets.Game.Scripts.Map.FlyObject;
 using Assets.Game.Scripts.Map.Group;
 using Assets.Game.Scripts.Map.MapExtend;
 using Assets.Game.Scripts.Model;
+using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.TNetGame.Enumeration;
 using Assets.Game.Scripts.TNetGame.Game;
 using Assets.Game.Scripts.TNetGame.Game.Map;
@@ -60,6 +62,7 @@ namespace Example
             map.SetActive(false);
             MapManager mapManager = map.AddComponent<MapManager>();
             mapManager.cameraManager = cameraManager;
+            mapManager.centerPosition = new Vector3(0, 1, 0);
             SetPoints(mapManager);
             mapManager.flag = Child(map, "flag", Vector3.zero);
             mapManager.gems = Child(map, "gems", Vector3.zero);
@@ -145,15 +148,23 @@ namespace Example
         }
 
         /// <summary>
-        /// One each of the map's systems: food, bombs, missiles, fly stones, the flock, ambient sound, a breakable
-        /// scenery box, a wind zone and a collision trigger.
+        /// One each of the map's systems: food and the crown (IO mode), bombs, missiles, fly stones, the flock, ambient
+        /// sound, a breakable scenery box, a wind zone and a collision trigger.
         /// </summary>
         private static void BuildSystems()
         {
-            FoodManager food = Inactive("FoodManager").AddComponent<FoodManager>();
-            food.interval = 5;
-            food.foodConfigDatas = new[] { new FoodConfigData { prefab = Resources.Load<GameObject>("Map/Food"), count = 10, incrementLimit = 3 } };
-            food.gameObject.SetActive(true);
+            // Food and the leader's crown belong to the IO mode's maps.
+            if (BaseGameMode.SelectGameModeType == GameModeType.IOMode)
+            {
+                FoodManager food = Inactive("FoodManager").AddComponent<FoodManager>();
+                food.interval = 5;
+                food.foodConfigDatas = new[] { new FoodConfigData { prefab = Resources.Load<GameObject>("Map/Food"), count = 10, incrementLimit = 3 } };
+                food.gameObject.SetActive(true);
+
+                GameObject crown = Inactive("Crown");
+                crown.AddComponent<Crown>().crownModel = Child(crown, "crownModel", Vector3.zero);
+                crown.SetActive(true);
+            }
 
             BombManager bombs = Inactive("BombManager").AddComponent<BombManager>();
             bombs.bomb = Resources.Load<GameObject>("Map/Bomb");
@@ -168,7 +179,7 @@ namespace Example
             missiles.brushDistance = 40;
             missiles.brushMinNumber = 1;
             missiles.brushMaxNumber = 3;
-            missiles.offset = new Vector3(0, 10, 0);
+            missiles.offset = Vector3.zero;
             missiles.gameObject.SetActive(true);
 
             FlyManager fly = Inactive("FlyManager").AddComponent<FlyManager>();

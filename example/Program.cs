@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.PlayerLocal;
+using Assets.Game.Scripts.TNetGame.Game.Player;
 using UnityEngine;
 
 namespace Example
@@ -96,6 +97,11 @@ namespace Example
                 Console.WriteLine("[{0,5:0.0}s]   {1,-12} {2,-10} score {3,3}  at {4}", now,
                     player.isComputer ? (player.nickname.Length > 0 ? player.nickname : "computer") : "person",
                     player.GetCurrentStateID(), player.score, player.myController.myTransform.position);
+            }
+            foreach (TNetPlayer player in UnityEngine.Object.FindObjectsOfType<TNetPlayer>())
+            {
+                Console.WriteLine("[{0,5:0.0}s]   {1,-12} {2,-10} score {3,3}  at {4}", now, player.IsMine() ? "online, me" : "online",
+                    player.GetCurrentStateID(), player.score, player.controller.myTransform.position);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Map
 					if (_createTimer >= _createInterval) {
 						resetCreateTimer();
 						
-						PositionPoint positionPoint = TNetGameManager.GetInstance().mapManager.RandomGetPlayerBuildPointByWeight();
+						Assets.Game.Scripts.Map.BrushPoint positionPoint = TNetGameManager.GetInstance().mapManager.RandomGetPlayerBrushPointByWeight();
 						// Random point within the spawn point's radius, raised 12 units so the
 						// bomb falls in.
 						Vector2 publicVec2 = Random.insideUnitCircle * positionPoint.radius;

@@ -34,6 +34,10 @@ namespace Assets.Game.Scripts.RaldaZo
         /// 重置昵称的次数
         /// </summary>
         public int raldazo_ResetNicknameTimes;
+        /// <summary>
+        /// 服务器地址: the RaldaZo server's base address, a setting the host and tests change.
+        /// </summary>
+        public static string baseAddress = "http://www.rankserver.example:7079";
         #endregion
 
         #region 构造方法
@@ -75,6 +79,46 @@ namespace Assets.Game.Scripts.RaldaZo
         /// <param name="callback"></param>
         public void ReportScore(Action<bool> callback = null)
         {
+            bool result = false;
+            try
+            {
+                XmlElement raldazo = Request("/MtReportScorePbc.ashx" +
+                    "?userId=" + WWW.EscapeURL(identifier) +
+                    "&userName=" + WWW.EscapeURL(raldazo_Nickname) +
+                    "&eScore=" + GameLocalDataHelper.Instance.data.bestScore +
+                    "&dScore=" + GameLocalDataHelper.Instance.data.bestScoreDestroyMode +
+                    "&cScore=" + GameLocalDataHelper.Instance.data.bestScoreCollectionMode +
+                    "&oTime=" + GameLocalDataHelper.Instance.data.bestTimeOccupyMode +
+                    "&mStar=" + Rank.RankHelper.Instance.GetCurrentTotalStar());
+                result = raldazo.SelectSingleNode("status").InnerText == "0";
+            }
+            catch (Exception ex)
+            {
+                Debuger.Log("[RaldaZoRanklistHelper]: ReportScore:" + ex);
+            }
+            if (callback != null)
+            {
+                callback(result);
+            }
+        }
+        /// <summary>
+        /// Sends a GET for the path and query to the server at baseAddress and returns the root of
+        /// its XML reply; throws when the request or the reply fails.
+        /// </summary>
+        public XmlElement Request(string pathAndQuery)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(baseAddress + pathAndQuery);
+            request.Method = "GET";
+            string returnValue;
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader readStream = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                returnValue = readStream.ReadToEnd();
+            }
+            XmlDocument xml = new XmlDocument();
+            xml.XmlResolver = null;
+            xml.LoadXml(returnValue);
+            return xml.DocumentElement;
         }
         /// <summary>
         /// 更新排行榜
@@ -87,7 +131,7 @@ namespace Assets.Game.Scripts.RaldaZo
 
             string returnValue = string.Empty;
             string url =
-            "http://www.rankserver.example:7079/MtGetRankPbc.ashx" +
+            baseAddress + "/MtGetRankPbc.ashx" +
             "?userId=" + identifier +
             "&userName=" + WWW.EscapeURL(raldazo_Nickname)
             ;

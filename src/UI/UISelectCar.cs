@@ -42,6 +42,7 @@ namespace Assets.Game.Scripts.UI
 			UIEventListener.Get(but_Select).onPress += onSelectButtonPressHandler;
 			UIEventListener.Get(but_Exchange).onPress += onExchangeButtonPressHandler;
 			UIEventListener.Get(but_Shop).onPress += onShopButtonPressHandler;
+			UIShop.onProcessPurchase += onProcessPurchaseHandler;
 		}
 		
 		public override void Reset()
@@ -81,6 +82,7 @@ namespace Assets.Game.Scripts.UI
 			UIEventListener.Get(but_Select).onPress -= onSelectButtonPressHandler;
 			UIEventListener.Get(but_Exchange).onPress -= onExchangeButtonPressHandler;
 			UIEventListener.Get(but_Shop).onPress -= onShopButtonPressHandler;
+			UIShop.onProcessPurchase -= onProcessPurchaseHandler;
 			
 			destroyScrollView3D();
 		}

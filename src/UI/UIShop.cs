@@ -1,6 +1,9 @@
+using System;
 using Assets.Game.Scripts.Data;
+using Assets.Game.Scripts.Model;
 using UnityEngine;
 using ELROREL.Core;
+using ELROREL.Sdk;
 
 namespace Assets.Game.Scripts.UI
 {
@@ -26,6 +29,10 @@ namespace Assets.Game.Scripts.UI
 		public GameObject panel_Car;
 		public UIShopGold[] ui_ShopGolds;
 		public UIShopCar[] ui_ShopCars;
+		/// <summary>
+		/// Raised after a purchase or restore is granted and saved, so open screens refresh.
+		/// </summary>
+		public static event Action onProcessPurchase;
 
 		public override void Init()
 		{
@@ -69,8 +76,73 @@ namespace Assets.Game.Scripts.UI
 			}
 		}
 
+		/// <summary>
+		/// Hands the product to billing; a paid car joins the owned cars, a paid gold pack adds the
+		/// gold its product id is worth (Config/Shop/goldpacks); an unpaid answer alerts.
+		/// </summary>
 		public void Buy(string productID)
 		{
+			RaldaZoSdkBilling.Purchase(productID, (paid, id) =>
+			{
+				if (paid)
+				{
+					if (!grantCar(id))
+					{
+						grantGold(id);
+					}
+					onPurchaseGranted();
+				}
+				else
+				{
+					gbb.GetUIManager.Alert().Show(LanguageHelper.Instance.GetString("PURCHASE FAILED"), null);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Adds the shop car sold under this product id if not owned; false when no shop car has it.
+		/// </summary>
+		private bool grantCar(string productID)
+		{
+			for (int i = 0; i < ui_ShopCars.Length; i ++)
+			{
+				CarModel carModel = GlobalRes.Instance.GetCarModel(ui_ShopCars[i].id);
+				if (carModel != null && carModel.productID == productID)
+				{
+					if (!GameLocalDataHelper.Instance.data.ownedCarIDs.Contains(carModel.id))
+					{
+						GameLocalDataHelper.Instance.data.ownedCarIDs.Add(carModel.id);
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Adds the gold of the pack, from lines of "productID,gold".
+		/// </summary>
+		private void grantGold(string productID)
+		{
+			string[] lines = Resources.Load<TextAsset>("Config/Shop/goldpacks").text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < lines.Length; i ++)
+			{
+				string[] pack = lines[i].Split(',');
+				if (pack[0] == productID)
+				{
+					GameLocalDataHelper.Instance.data.gold += int.Parse(pack[1]);
+				}
+			}
+		}
+
+		private void onPurchaseGranted()
+		{
+			GameLocalDataHelper.Instance.Save();
+			onUpdateHandler();
+			if (onProcessPurchase != null)
+			{
+				onProcessPurchase();
+			}
 		}
 
 		private void openGoldUI()
@@ -132,6 +204,18 @@ namespace Assets.Game.Scripts.UI
 
 		private void onRestorePurchaseButtonPressHandler(GameObject go, bool state)
 		{
+			if (state == false)
+			{
+				// Only cars are restored; gold packs are used up when bought.
+				RaldaZoSdkBilling.Restore(productIDs =>
+				{
+					for (int i = 0; i < productIDs.Length; i ++)
+					{
+						grantCar(productIDs[i]);
+					}
+					onPurchaseGranted();
+				});
+			}
 		}
 
 		private void onCloseButtonPressHandler(GameObject go, bool state)

@@ -355,7 +355,7 @@ namespace Assets.Game.Scripts.UI
                 // The ranking is filled once right away so it is not blank for the first second,
                 // and then refreshed every second by the UI timer.
                 updateIOMode(null);
-                uiTimerManager.Regist(updateIOMode, 1.0f);
+                uiTimerManager.Regist(updateIOMode, 1.0f, -1);
 
                 pan_IOMode.SetActive(true);
             }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.PlayerLocal;
+using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using UnityEngine;
 
@@ -11,7 +12,7 @@ namespace Example
 {
     /// <summary>
     /// Runs the game for the seconds given, pressing the named buttons at the given times:
-    /// <c>dotnet run --project example -- 30 but_Start@6</c>.
+    /// <c>dotnet run --project example -- 30 but_Start@6 but_Up@8-12</c>.
     /// </summary>
     public static class Program
     {
@@ -19,17 +20,29 @@ namespace Example
         {
             if (args.Length == 0)
             {
-                Console.WriteLine("usage: Example SECONDS [BUTTON@TIME ...]");
+                Console.WriteLine("usage: Example SECONDS [BUTTON@TIME | BUTTON@FROM-TO ...]");
                 return 2;
             }
             float seconds = float.Parse(args[0], CultureInfo.InvariantCulture);
-            List<KeyValuePair<float, string>> presses = new List<KeyValuePair<float, string>>();
+            // BUTTON@TIME touches the button; BUTTON@FROM-TO holds it down from one time to the other.
+            List<(float time, string button, bool? down)> presses = new List<(float, string, bool?)>();
             for (int i = 1; i < args.Length; i++)
             {
                 string[] press = args[i].Split('@');
-                presses.Add(new KeyValuePair<float, string>(float.Parse(press[1], CultureInfo.InvariantCulture), press[0]));
+                string[] times = press[1].Split('-');
+                if (times.Length == 1)
+                {
+                    presses.Add((float.Parse(times[0], CultureInfo.InvariantCulture), press[0], null));
+                }
+                else
+                {
+                    presses.Add((float.Parse(times[0], CultureInfo.InvariantCulture), press[0], true));
+                    presses.Add((float.Parse(times[1], CultureInfo.InvariantCulture), press[0], false));
+                }
             }
 
+            // The RaldaZo server replacement runs on this machine, on the port the README starts it with.
+            RaldaZoRanklistHelper.baseAddress = "http://127.0.0.1:8090";
             PlaceholderMap.Register();
             new GameObject("GameStart").AddComponent<GameStart>();
 
@@ -39,12 +52,13 @@ namespace Example
             {
                 Host.Step();
                 float now = frame * Time.fixedDeltaTime;
-                for (int i = presses.Count - 1; i >= 0; i--)
+                for (int i = 0; i < presses.Count; i++)
                 {
-                    if (presses[i].Key <= now)
+                    if (presses[i].time <= now)
                     {
-                        Console.WriteLine("[{0,5:0.0}s] press {1}: {2}", now, presses[i].Value, Press(presses[i].Value) ? "done" : "no such button");
-                        presses.RemoveAt(i);
+                        Console.WriteLine("[{0,5:0.0}s] {1} {2}: {3}", now, presses[i].down == null ? "press" : presses[i].down.Value ? "hold" : "release",
+                            presses[i].button, Press(presses[i].button, presses[i].down) ? "done" : "no such button");
+                        presses.RemoveAt(i--);
                     }
                 }
                 PrintScreens(now, shown);
@@ -57,15 +71,23 @@ namespace Example
         }
 
         /// <summary>
-        /// Touches the active button of that name, as a finger on the screen would.
+        /// Touches the active button of that name, as a finger on the screen would, or only puts the finger down or
+        /// lifts it.
         /// </summary>
-        private static bool Press(string name)
+        private static bool Press(string name, bool? down)
         {
             foreach (UIEventListener listener in UnityEngine.Object.FindObjectsOfType<UIEventListener>())
             {
                 if (listener.gameObject.name == name && listener.gameObject.activeInHierarchy)
                 {
-                    UIEventListener.Press(listener.gameObject);
+                    if (down == null)
+                    {
+                        UIEventListener.Press(listener.gameObject);
+                    }
+                    else if (listener.onPress != null)
+                    {
+                        listener.onPress(listener.gameObject, down.Value);
+                    }
                     return true;
                 }
             }

@@ -17,7 +17,7 @@ namespace Assets.Game.Scripts.UI
         public Action failCallback;
 
         private int _count;
-        private Timer _timer;
+        protected Timer _timer;
 
         public override void Init()
         {
@@ -76,7 +76,7 @@ namespace Assets.Game.Scripts.UI
             UIEventListener.Get(but_Confirm).onPress -= onConfirmButtonPressHandler;
         }
 
-        void setSuccess()
+        protected void setSuccess()
         {
             gbb.GetUIManager.CloseUIAndClearUIBuffer(myGameObject);
             if (successCallback != null)
@@ -85,7 +85,7 @@ namespace Assets.Game.Scripts.UI
             }
         }
 
-        void setFail()
+        protected void setFail()
         {
             gbb.GetUIManager.CloseUIAndClearUIBuffer(myGameObject);
             if (failCallback != null)
@@ -102,7 +102,7 @@ namespace Assets.Game.Scripts.UI
             gbb.GetTimeManager.timerManager.Regist(_timer);
         }
 
-        void onConfirmButtonPressHandler(GameObject go, bool state)
+        protected virtual void onConfirmButtonPressHandler(GameObject go, bool state)
         {
             if(state == false)
             {

@@ -61,6 +61,7 @@ namespace Tests
             StartToMenu();
 
             Assert.Equal(new[] { "UILogo", "UIStart" }, _opened.FindAll(n => n.StartsWith("UI") && n != "UISwitchScene").ToArray());
+            Assert.False(IsOpen<UILogo>());
             Assert.NotNull(BaseGameMode.Instance);
             Assert.Equal(GameFlow.InitGame, BaseGameMode.Instance.flow);
             // The guide arrow points at the classic modes on a first start.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Game.Scripts.GameMode;
+using ELROREL.Core;
 
 namespace Assets.Game.Scripts.UI
 {
@@ -34,6 +35,7 @@ namespace Assets.Game.Scripts.UI
                 if (_timer < Time.time)
                 {
                     _isLoad = true;
+                    gbb.GetUIManager.CloseUIAndClearUIBuffer(myGameObject);
                     BaseGameMode.LoadSceneBySelect(false);
                 }
             }

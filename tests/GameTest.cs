@@ -35,8 +35,11 @@ namespace Tests
 
         public void Dispose()
         {
+            Exception[] exceptions = Host.exceptions.ToArray();
             Host.Reset();
             Directory.Delete(_folder, true);
+            // A message that threw is logged and the frame goes on, as in Unity; a test still fails on it.
+            Assert.Empty(exceptions);
         }
 
         /// <summary>

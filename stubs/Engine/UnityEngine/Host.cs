@@ -37,6 +37,8 @@ namespace UnityEngine
         /// <summary>Advances one frame.</summary>
         public static void Step()
         {
+            // What the host destroyed between frames (a touch handled outside the loop) is gone before this one.
+            ProcessDestroys();
             float dt = FrameTime * Time.timeScale;
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.PlayerLocal;
@@ -180,23 +179,24 @@ namespace Tests
         }
 
         [Fact]
-        public void TheJoystickReportsPressDragAndRelease()
+        public void TheJoystickSteersThePersonWhileHeld()
         {
-            MyJoystick joystick = new GameObject("joystick").AddComponent<MyJoystick>();
-            joystick.thumb = new GameObject("thumb").transform;
-            List<string> log = new List<string>();
-            joystick.onControlState += state => log.Add("state " + state);
-            joystick.onControlJoystick += (direction, intensity) => log.Add("move " + direction.x + " " + direction.y + " " + intensity);
-            Host.Step();
+            StartToMenu();
+            GameLocalDataHelper.Instance.data.controlMode = 1;
+            Press("but_Start");
+            Press("but_Start");
+            PlayerInput input = BaseGameMode.Instance.personPlayer.playerInput;
+            GameObject joystick = Get<MyJoystick>().gameObject;
+            Assert.Null(Find("but_Up"));
 
-            // NGUI sends a drag as the OnDrag message; the stand-in has no drag input.
-            MethodInfo onDrag = typeof(MyJoystick).GetMethod("OnDrag", BindingFlags.Instance | BindingFlags.NonPublic);
-            onDrag.Invoke(joystick, new object[] { new Vector2(0, 50) });
-            onDrag.Invoke(joystick, new object[] { new Vector2(0, 100) });
-            UIEventListener.Press(joystick.gameObject);
+            UIEventListener.Get(joystick).onPress(joystick, true);
+            UIEventListener.Drag(joystick, new Vector2(0, 50));
+            Assert.True(input.isJoystickControl);
+            Assert.Equal(new Vector3(0, 1, 0), input.joystickDirection);
+            Assert.Equal(0.5f, input.joystickIntensity);
 
-            Assert.Equal(new[] { "move 0 1 0.5", "move 0 1 1", "state True", "state False" }, log.ToArray());
-            Assert.Equal(Vector3.zero, joystick.thumb.localPosition);
+            UIEventListener.Get(joystick).onPress(joystick, false);
+            Assert.False(input.isJoystickControl);
         }
     }
 }

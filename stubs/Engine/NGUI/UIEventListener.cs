@@ -62,4 +62,15 @@ public class UIEventListener : MonoBehaviour
             listener.onClick(go);
         }
     }
+
+    /// <summary>
+    /// Stand-in only: a touch moved by delta on the object, sent as NGUI sends it, the OnDrag(Vector2) message.
+    /// </summary>
+    public static void Drag(GameObject go, Vector2 delta)
+    {
+        if (go != null && go.activeInHierarchy)
+        {
+            go.Dispatch("OnDrag", delta);
+        }
+    }
 }

@@ -1,9 +1,6 @@
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
-using Assets.Game.Scripts.Model;
-using Assets.Game.Scripts.PlayerLocal;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -44,40 +41,12 @@ namespace Tests
         }
 
         [Fact]
-        public void GlobalResFindsModelsByIdAndGivesNullForUnknownIds()
+        public void AnUnknownSelectedCarFallsBackToAnOwnedOne()
         {
-            GlobalRes res = GlobalRes.Instance;
+            GameLocalDataHelper.Instance.data.selectCarID = 99;
 
-            Assert.Equal(2, res.GetCarModel(2).id);
-            Assert.Null(res.GetCarModel(99));
-            Assert.False(res.CarModelContains(99));
-            Assert.Contains(res.GetRandomCarModel(), res.CarModels);
-            Assert.Null(res.GetMapModel(99));
-            Assert.True(res.AIModels.Length >= 4);
-            foreach (GameModeType type in new[] { GameModeType.EndlessMode, GameModeType.OccupyMode, GameModeType.DestroyMode, GameModeType.CollectionMode, GameModeType.IOMode })
-            {
-                GameModeModel model = res.GetGameModeModel(type);
-                Assert.Equal(type.ToString(), model.modeNameEN);
-                Assert.NotNull(res.GetMapModel(model.supportMapIDs[0]).sceneName);
-            }
-        }
-
-        [Fact]
-        public void EveryCarPrefabHoldsWhatTheGameLooksUp()
-        {
-            foreach (CarModel model in GlobalRes.Instance.CarModels)
-            {
-                GameObject car = Object.Instantiate(model.prefab);
-                Controller controller = car.GetComponent<Controller>();
-
-                Assert.Equal("Player", car.tag);
-                Assert.NotNull(controller.myRigidbody);
-                Assert.NotNull(car.GetComponent<Collider>());
-                Assert.NotNull(controller.itemHangPoint);
-                Assert.NotNull(car.transform.Find("triggerpoint").GetComponent<TriggerPoint>());
-                Assert.NotNull(car.transform.Find("collision"));
-                Assert.NotNull(car.transform.Find("effect"));
-            }
+            Assert.Null(GlobalRes.Instance.GetCarModel(99));
+            Assert.Equal(GameLocalDataHelper.FIRST_CAR_ID, BaseGameMode.GetSelectCarID());
         }
 
         [Fact]

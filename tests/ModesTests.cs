@@ -8,6 +8,7 @@ using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Item;
 using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.PlayerLocal;
+using Assets.Game.Scripts.PlayerLocal.Action;
 using Assets.Game.Scripts.PlayerLocal.State;
 using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.Rank;
@@ -205,6 +206,19 @@ namespace Tests
             Assert.Equal(0, AngrySystem.Instance.currentAngryValue);
             Assert.True(near.myController.myRigidbody.velocity.x > 5f);
             Assert.Same(person, near.GetLastCollisionPlayer());
+        }
+
+        [Fact]
+        public void AComputerTurnsToATargetBehindItInsteadOfDrivingAway()
+        {
+            Start(GameModeType.EndlessMode);
+            Player computer = Player.GetPlayerList().Find(p => p.isComputer);
+            RunUntil(() => computer.GetIsOnTheGround(), 3);
+            Rigidbody body = computer.myController.myRigidbody;
+
+            // 185 degrees round from its heading: behind it, a little to the left.
+            Vector3 target = body.position + Quaternion.Euler(0, 185, 0) * (body.rotation * Vector3.forward) * 10;
+            Assert.False(new FaceToTarget(computer, target, 10f).Execute(Time.fixedDeltaTime));
         }
 
         [Fact]

@@ -919,17 +919,13 @@ namespace Assets.Game.Scripts.PlayerLocal
             // Steering is applied only while the joystick is held.
             if (playerInput.isJoystickControl)
             {
-                if (GetCurrentBuffID() == BuffID.Reverse)
-                {
-                    // Reverse buff mirrors the joystick. This writes back into playerInput instead
-                    // of into a local copy.
-                    playerInput.joystickDirection = -playerInput.joystickDirection;
-                }
+                // Reverse buff mirrors the joystick, in a local copy so the held direction stays.
+                Vector3 joystickDirection = GetCurrentBuffID() == BuffID.Reverse ? -playerInput.joystickDirection : playerInput.joystickDirection;
                 // Difference from the body's yaw to the joystick's yaw, wrapped into 0..360. For
                 // example, a body at 90 with the joystick at 100 gives (360 - 90 + 100) % 360 =
                 // 10; the joystick at 0 gives 270.
-                _angleDifference = (360F - myController.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(new Vector3(playerInput.joystickDirection.x, 0, playerInput.joystickDirection.y)).eulerAngles.y) % 360F;
-                _angleThreshold = Mathf.Abs(_angleDifference > 180F ? _angleDifference - 180F : _angleDifference);
+                _angleDifference = (360F - myController.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(new Vector3(joystickDirection.x, 0, joystickDirection.y)).eulerAngles.y) % 360F;
+                _angleThreshold = _angleDifference > 180F ? 360F - _angleDifference : _angleDifference;
                 // Turning strength rises linearly with the angle and reaches full force at 8
                 // degrees: a difference of 4 gives 0.5, and 20 is capped to 1.
                 _angleIntensity = _angleThreshold / 8F;

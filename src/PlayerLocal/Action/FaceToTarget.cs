@@ -34,9 +34,9 @@ namespace Assets.Game.Scripts.PlayerLocal.Action
                 // Signed yaw from the current heading to the target, kept in the range 0 to 360.
                 // Example: heading 350, target 10 gives (360-350+10)%360 = 20.
                 _angleDifference = (360f - player.myController.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(targetPosition - player.myController.myRigidbody.position).eulerAngles.y) % 360f;
-                // Folds the yaw into 0 to 180. Example: 200 becomes 20. This value is then
+                // Folds the yaw into 0 to 180. Example: 200 becomes 160. This value is then
                 // compared with the threshold.
-                _angleThreshold = Mathf.Abs((_angleDifference > 180f ? _angleDifference - 180f : _angleDifference));
+                _angleThreshold = _angleDifference > 180f ? 360f - _angleDifference : _angleDifference;
 
                 if (_angleThreshold >= angleThreshold)
                 {

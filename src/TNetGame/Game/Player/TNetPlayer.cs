@@ -384,7 +384,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 				Vector3 direction = GetCurrentBuffID() == BuffID.Reverse ? -TNetInput.JOYSTICK_DIRECTION : TNetInput.JOYSTICK_DIRECTION;
 				// The same steering toward the stick's yaw as Player's joystick input.
 				_angleDifference = (360F - controller.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(new Vector3(direction.x, 0, direction.y)).eulerAngles.y) % 360F;
-				_angleIntensity = Mathf.Min(Mathf.Abs(_angleDifference > 180F ? _angleDifference - 180F : _angleDifference) / 8F, 1F);
+				_angleIntensity = Mathf.Min((_angleDifference > 180F ? 360F - _angleDifference : _angleDifference) / 8F, 1F);
 				if (_angleDifference <= 180) {
 					if (controller.myRigidbody.angularVelocity.y < MAX_STEERING_VELOCITY) {
 						controller.myRigidbody.AddRelativeTorque(Vector3.up * _currentSteeringForce * _angleIntensity);

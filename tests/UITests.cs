@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
+using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.UI;
 using ELROREL.Core;
@@ -63,6 +64,7 @@ namespace Tests
             Assert.False(IsOpen<UILogo>());
             Assert.NotNull(BaseGameMode.Instance);
             Assert.Equal(GameFlow.InitGame, BaseGameMode.Instance.flow);
+            Assert.Equal(CameraActiveMode.CloseObservation, BaseGameMode.Instance.mapManager.cameraManager.mode);
             // The guide arrow points at the classic modes on a first start.
             Assert.True(Get<UIStart>().guid_Arrow.activeSelf);
         }
@@ -120,6 +122,20 @@ namespace Tests
             Assert.True(result.pan_BuyCarBox.activeSelf);
             Assert.False(result.pan_GetGoldBox.activeSelf);
             Assert.Empty(Host.exceptions);
+        }
+
+        [Fact]
+        public void ExitFromThePauseMenuGoesBackToTheMenuWithTimeRunning()
+        {
+            StartToMenu();
+            Press("but_Start");
+            Press("but_Start");
+            Press("but_Pause");
+            Assert.Equal(0f, Time.timeScale);
+
+            Press("but_Exit");
+            RunUntil(() => IsOpen<UIStart>(), 5);
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
@@ -194,6 +210,10 @@ namespace Tests
             Assert.True(input.isJoystickControl);
             Assert.Equal(new Vector3(0, 1, 0), input.joystickDirection);
             Assert.Equal(0.5f, input.joystickIntensity);
+            // Reversed controls mirror the stick without changing what is held.
+            BaseGameMode.Instance.personPlayer.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.Reverse);
+            Host.Run(0.1f);
+            Assert.Equal(new Vector3(0, 1, 0), input.joystickDirection);
 
             UIEventListener.Get(joystick).onPress(joystick, false);
             Assert.False(input.isJoystickControl);

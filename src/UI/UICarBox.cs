@@ -99,6 +99,7 @@ namespace Assets.Game.Scripts.UI
             UIEventListener.Get(but_Get_Continue).onPress += onContinueButtonPressHandler;
             UIEventListener.Get(but_Get_CarBox).onPress += onCarBoxButtonPressHandler;
             UIEventListener.Get(but_PlusGold).onPress += onPlusGoldButtonPressHandler;
+            UIShop.onProcessPurchase += onUpdateShowHandler;
 
             // Restarts these tweens from the start each time, so the same box can be opened again
             // without reopening the panel.
@@ -157,6 +158,7 @@ namespace Assets.Game.Scripts.UI
             UIEventListener.Get(but_Get_Continue).onPress -= onContinueButtonPressHandler;
             UIEventListener.Get(but_Get_CarBox).onPress -= onCarBoxButtonPressHandler;
             UIEventListener.Get(but_PlusGold).onPress -= onPlusGoldButtonPressHandler;
+            UIShop.onProcessPurchase -= onUpdateShowHandler;
         }
 
         /// <summary>

@@ -731,6 +731,8 @@ namespace Assets.Game.Scripts.UI
                 GameLocalDataHelper.Instance.Save();
                 ELROREL.Core.gbb.GetUIManager.CloseUIAndClearUIBuffer(myGameObject);
                 UIAngrySystem.DestroyUIAngrySystem();
+                // The pause menu stopped time; the next scene runs again.
+                BaseGameMode.Instance.Play();
                 BaseGameMode.LoadSceneBySelect(false);
             }
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
+using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.Model;
 using Assets.Game.Scripts.PlayerLocal;
 using ELROREL.Core;
@@ -51,6 +52,7 @@ namespace Assets.Game.Scripts.UI
             UIEventListener.Get(but_Ranking).onPress += onRankingButtonPressHandler;
             UIEventListener.Get(but_Shop).onPress += onShopButtonPressHandler;
             UIEventListener.Get(but_Online).onPress += onOnlineButtonPressHandler;
+            UIShop.onProcessPurchase += onProcessPurchaseHandler;
         }
 
         public override void Reset()
@@ -69,12 +71,15 @@ namespace Assets.Game.Scripts.UI
         }
 
         /// <summary>
-        /// Opened by a new game mode with its person player; the mode already holds that player,
-        /// so the menu is the same as when a back button reopens it.
+        /// Opened by a new game mode with its person player: while the menu is up the camera looks
+        /// at that player's car close up; StartGame then follows it.
         /// </summary>
         public void Reset(Player player)
         {
             Reset();
+            CameraManager cameraManager = BaseGameMode.Instance.mapManager.cameraManager;
+            cameraManager.player = player;
+            cameraManager.SetCameraActiveMode(CameraActiveMode.CloseObservation);
         }
 
         public override void Dispose()
@@ -87,6 +92,7 @@ namespace Assets.Game.Scripts.UI
             UIEventListener.Get(but_Ranking).onPress -= onRankingButtonPressHandler;
             UIEventListener.Get(but_Shop).onPress -= onShopButtonPressHandler;
             UIEventListener.Get(but_Online).onPress -= onOnlineButtonPressHandler;
+            UIShop.onProcessPurchase -= onProcessPurchaseHandler;
         }
 
         /// <summary>
@@ -159,6 +165,14 @@ namespace Assets.Game.Scripts.UI
             {
                 gbb.GetUIManager.OpenUI<UIShop>("UIShop").SwitchUI(UIShopOpenType.Gold);
             }
+        }
+
+        /// <summary>
+        /// Gold bought in the shop opened over the menu shows at once.
+        /// </summary>
+        private void onProcessPurchaseHandler()
+        {
+            lab_Gold.text = GameLocalDataHelper.Instance.data.gold.ToString();
         }
 
         /// <summary>

@@ -78,6 +78,7 @@ namespace Assets.Game.Scripts.Map
                     Broken broken = ((GameObject)Instantiate(GlobalRes.Instance.Effect_Broken, myRigidbody.position, Quaternion.identity)).GetComponent<Broken>();
                     // The object is replaced by a break effect at its rigidbody position and then
                     // destroyed.
+                    broken.blockSpeed = blockSpeed;
                     broken.Play(blockColor, blockSize, blockCount);
 
                     if (soundBroken != null)

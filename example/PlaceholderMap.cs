@@ -81,7 +81,8 @@ namespace Example
 
         /// <summary>
         /// Builds the online map: the ground, a map manager that only holds the spawn points (debug, so it starts no
-        /// local mode), the match manager and the networked bombs and fly stones.
+        /// local mode), the match manager with its buff boxes, a networked box, a wind zone, and the networked bombs and
+        /// fly stones.
         /// </summary>
         public static void BuildOnline()
         {
@@ -103,7 +104,21 @@ namespace Example
             gameManager.mapManager = mapManager;
             gameManager.gameMode = OnlineGameMode;
             gameManager.prefab_TNetDirectionArrow = Resources.Load<GameObject>("TNet/TNetDirectionArrow");
+            gameManager.path_TNetItem = "TNet/TNetItem";
             manager.SetActive(true);
+
+            GameObject box = new GameObject("TNetSceneObject");
+            box.tag = "MapObject";
+            box.transform.position = new Vector3(15, 1, 15);
+            box.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+            box.AddComponent<TNetSceneObject>();
+
+            GameObject wind = new GameObject("TNetExternalForce");
+            wind.transform.position = new Vector3(-15, 1, -15);
+            BoxCollider windCollider = wind.AddComponent<BoxCollider>();
+            windCollider.size = new Vector3(6, 4, 6);
+            windCollider.isTrigger = true;
+            wind.AddComponent<TNetExternalForce>().force = new Vector3(20, 0, 0);
 
             TNetBombManager bombs = Inactive("TNetBombManager").AddComponent<TNetBombManager>();
             bombs.path_TNetBomb = "TNet/TNetBomb";
@@ -130,7 +145,8 @@ namespace Example
         }
 
         /// <summary>
-        /// The solid ground every car stands on and the boundary trigger that catches what falls off it.
+        /// The solid ground every car stands on and the boundary trigger that catches what falls off it, with its
+        /// fall-off effect.
         /// </summary>
         private static void BuildGround()
         {
@@ -145,11 +161,14 @@ namespace Example
             BoxCollider boundaryCollider = boundary.AddComponent<BoxCollider>();
             boundaryCollider.size = new Vector3(400, 2, 400);
             boundaryCollider.isTrigger = true;
+            TriggerCollision fallOff = boundary.AddComponent<TriggerCollision>();
+            fallOff.soundCollison = Resources.Load<AudioClip>("Sounds/FallOff");
+            fallOff.effectCollison = Resources.Load<GameObject>("Effects/Effect_Disappear");
         }
 
         /// <summary>
         /// One each of the map's systems: food and the crown (IO mode), bombs, missiles, fly stones, the flock, ambient
-        /// sound, a breakable scenery box, a wind zone and a collision trigger.
+        /// sound, a breakable scenery box and a wind zone.
         /// </summary>
         private static void BuildSystems()
         {
@@ -221,11 +240,6 @@ namespace Example
             wind.AddComponent<ExternalForce>().force = new Vector3(20, 0, 0);
             wind.SetActive(true);
 
-            GameObject trigger = Inactive("TriggerCollision");
-            trigger.transform.position = new Vector3(-15, 1, 15);
-            trigger.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-            trigger.AddComponent<TriggerCollision>();
-            trigger.SetActive(true);
         }
 
         private static BrushPoint Point(float x, float y, float z, float yaw, int weight)

@@ -1,6 +1,7 @@
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.TNetGame.Enumeration;
 using Assets.Game.Scripts.TNetGame.Game;
+using Assets.Game.Scripts.TNetGame.Game.Map;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using Assets.Game.Scripts.TNetGame.Game.Player.Buff;
 using Assets.Game.Scripts.TNetGame.Game.Player.State;
@@ -74,17 +75,19 @@ namespace Tests
         }
 
         [Fact]
-        public void ABuffRunsItsTimeAndEndsEverywhere()
+        public void TheMatchSpawnsABuffBoxAndPickingItUpGivesABuffForItsTime()
         {
             TNetPlayer player = joinMatch();
+            TNetGameManager.GetInstance().itemInterval = 1;
+            RunUntil(() => TNetItem.Current != null, 2);
 
-            player.SetCurrentBuffID(BuffID.Giant);
-            Assert.Equal(BuffID.Giant, player.GetCurrentBuffID());
-            Assert.Equal(2f, player.controller.myTransform.localScale.x);
+            player.controller.myRigidbody.position = TNetItem.Current.transform.position;
+            RunUntil(() => player.GetCurrentBuffID() != BuffID.None, 1);
+            Host.Step();
+            Assert.True(TNetItem.Current == null);
 
             Host.Run(10.5f);
             Assert.Equal(BuffID.None, player.GetCurrentBuffID());
-            Assert.Equal(1f, player.controller.myTransform.localScale.x);
         }
 
         [Fact]
@@ -110,7 +113,6 @@ namespace Tests
             PlaceholderMap.OnlineGameMode = TNetGameMode.TeamMode;
             TNetPlayer player = joinMatch();
             PlaceholderMap.OnlineGameMode = TNetGameMode.PersonalMode;
-            player.team = TNetTeam.Red;
 
             player.controller.myRigidbody.position = new Vector3(100, -12, 100);
             RunUntil(() => player.GetCurrentStateID() == StateID.Death, 5);

@@ -6,6 +6,7 @@ using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.Model;
 using Assets.Game.Scripts.TNetGame.Enumeration;
+using Assets.Game.Scripts.TNetGame.Game.Map;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using Assets.Game.Scripts.UI.TNetGame;
 
@@ -24,6 +25,8 @@ namespace Assets.Game.Scripts.TNetGame.Game
 		public TNetGameMode gameMode;					// 游戏模式
 		public int matchTime = 180;						// 比赛时间（秒）
 		public GameObject prefab_TNetDirectionArrow;	// 方向箭头
+		public string path_TNetItem;					// 道具预制体的路径
+		public float itemInterval = 30;					// 道具被拾取后再生成的间隔时间
 
 		[HideInInspector]
 		public TNetPlayer localTNetPlayer;				// 自己的角色
@@ -34,6 +37,7 @@ namespace Assets.Game.Scripts.TNetGame.Game
 
 		private bool _isPause;
 		private float _countdown;
+		private float _itemTimer;
 
 		/// <summary>
 		/// Remaining match time in seconds.
@@ -91,6 +95,16 @@ namespace Assets.Game.Scripts.TNetGame.Game
 			if (_isPause) {
 				return;
 			}
+			// 道具：同一时间只有一个，由频道的拥有者生成
+			if (tno.isMine && TNetItem.Current == null) {
+				if (_itemTimer >= itemInterval) {
+					_itemTimer = 0;
+					Vector3 position = mapManager.brushItemPoints[Random.Range(0, mapManager.brushItemPoints.Length)];
+					TNManager.Instantiate(tno.channelID, "RCC_CreateTNetItem", path_TNetItem, false, position);
+				} else {
+					_itemTimer += Time.deltaTime;
+				}
+			}
 			// 比赛结束
 			_countdown -= Time.deltaTime;
 			if (_countdown <= 0) {
@@ -109,6 +123,8 @@ namespace Assets.Game.Scripts.TNetGame.Game
 		[RCC]
 		public static GameObject RCC_CreateTNetPlayer(GameObject prefab, Vector3 position, Quaternion rotation) {
 			TNetPlayer tnetPlayer = Instantiate(prefab, position, rotation).GetComponent<TNetPlayer>();
+			// 队伍：按进入的顺序轮流分到红队和蓝队
+			tnetPlayer.team = FindObjectsOfType<TNetPlayer>().Length % 2 == 1 ? TNetTeam.Red : TNetTeam.Blue;
 			// 自己的角色：方向箭头
 			if (tnetPlayer.IsMine() && _Instance != null) {
 				_Instance.localTNetPlayer = tnetPlayer;

@@ -44,11 +44,6 @@ namespace DG.Tweening
             Host.afterUpdate += _tick;
         }
 
-        public bool IsActive()
-        {
-            return _tick != null;
-        }
-
         /// <summary>
         /// Stops the tween; with complete, ends it as if its time were over.
         /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenRotation, TweenAlpha): linear, ticked by Update.
+// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale): linear, ticked by Update.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,21 +35,9 @@ public abstract class UITweener : MonoBehaviour
     private float _direction = 1f;
     private float _delayLeft;
 
-    /// <summary>How far the tween has run, 0 to 1.</summary>
-    public float tweenFactor
-    {
-        get { return _factor; }
-        set { _factor = Mathf.Clamp01(value); Sample(_factor, false); }
-    }
-
     public void PlayForward()
     {
         Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     /// <summary>
@@ -164,37 +152,5 @@ public class TweenScale : UITweener
     protected override void OnUpdate(float factor, bool isFinished)
     {
         transform.localScale = from + (to - from) * factor;
-    }
-}
-
-/// <summary>
-/// Turns the transform from the euler angles <see cref="from"/> to <see cref="to"/>.
-/// </summary>
-public class TweenRotation : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
-    }
-}
-
-/// <summary>
-/// Fades the alpha of the object's widget from <see cref="from"/> to <see cref="to"/>.
-/// </summary>
-public class TweenAlpha : UITweener
-{
-    public float from = 1f;
-    public float to = 1f;
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        UIWidget widget = GetComponent<UIWidget>();
-        if (widget != null)
-        {
-            widget.alpha = from + (to - from) * factor;
-        }
     }
 }

@@ -11,20 +11,9 @@ public class UIWidget : MonoBehaviour
     public int width = 100;
     public int height = 100;
 
-    public float alpha
-    {
-        get { return color.a; }
-        set { color.a = value; }
-    }
-
     public GameObject cachedGameObject
     {
         get { return gameObject; }
-    }
-
-    public Transform cachedTransform
-    {
-        get { return transform; }
     }
 
     /// <summary>

@@ -25,12 +25,7 @@ namespace TNet
     /// </summary>
     public enum Target
     {
-        All,
-        AllSaved,
         Others,
         OthersSaved,
-        Host,
-        Broadcast,
-        Admin,
     }
 }

@@ -33,11 +33,9 @@ namespace TNet
 
     /// <summary>
     /// Sends the rigidbody's state to the other clients; alone in the channel it has no one to send
-    /// to, so it keeps only its settings.
+    /// to, so it does nothing.
     /// </summary>
     public class TNSyncRigidbody : TNBehaviour
     {
-        public int updatesPerSecond = 10;
-        public bool isImportant = false;
     }
 }

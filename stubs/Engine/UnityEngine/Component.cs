@@ -19,12 +19,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return gameObject.CompareTag(tag);
@@ -33,11 +27,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
 
     }
@@ -87,12 +76,6 @@ namespace UnityEngine
             }
             _methods[key] = found;
             return found;
-        }
-
-        /// <summary>Whether this behaviour's type has the message.</summary>
-        internal bool Has(string message)
-        {
-            return FindMessage(GetType(), message, 0) != null;
         }
 
         /// <summary>Calls the message if the type has it; an exception is logged and counted as Unity would.</summary>

@@ -47,11 +47,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         /// <summary>The same object, or null given for a destroyed one (so collections never mix up two destroyed objects).</summary>
         public override bool Equals(object other)
         {

@@ -23,11 +23,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         /// <summary>The object at the path (a component of the prefab when <paramref name="type"/> is a component type), or null.</summary>
         public static Object Load(string path, Type type)
         {

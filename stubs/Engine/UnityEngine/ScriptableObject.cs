@@ -6,11 +6,6 @@ namespace UnityEngine
     /// <summary>A data asset (loaded by Resources from JSON, or created by CreateInstance).</summary>
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);

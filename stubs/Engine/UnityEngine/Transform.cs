@@ -4,13 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Which frame Rotate's angles are in.</summary>
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     /// <summary>Position, rotation and scale of an object, local to its parent.</summary>
     public class Transform : Component
     {
@@ -53,12 +46,6 @@ namespace UnityEngine
         {
             get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         /// <summary>The world scale (exact while no parent is rotated against a non-uniform scale).</summary>
@@ -177,23 +164,10 @@ namespace UnityEngine
             return new Vector3(Div(p.x, _localScale.x), Div(p.y, _localScale.y), Div(p.z, _localScale.z));
         }
 
-        /// <summary>Rotates by Euler angles in the local frame (or the world frame).</summary>
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                _localRotation = _localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
+        /// <summary>Rotates by Euler angles in the local frame.</summary>
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
+            _localRotation = _localRotation * Quaternion.Euler(eulers);
         }
 
         /// <summary>Turns the transform by <paramref name="angle"/> degrees about the world axis through <paramref name="point"/>.</summary>

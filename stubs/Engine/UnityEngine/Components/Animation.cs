@@ -95,11 +95,6 @@ namespace UnityEngine
             clip = null;
         }
 
-        public bool IsPlaying(string name)
-        {
-            return clip == name;
-        }
-
         bool IPlayback.Tick(float dt)
         {
             return ClipEvents.Advance(this, clipEvents, ref clip, ref time, dt);

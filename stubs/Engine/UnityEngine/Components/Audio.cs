@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public int samples = 44100;
         public int frequency = 44100;
-        public int channels = 1;
 
         /// <summary>Length in seconds.</summary>
         public float length

@@ -33,11 +33,6 @@ namespace UnityEngine
             get { return new EmissionModule(this); }
         }
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public void Play()
         {
             playing = true;

@@ -19,12 +19,6 @@ namespace UnityEngine
         /// <summary>The other collider's Rigidbody, or null when it is static.</summary>
         public Rigidbody rigidbody { get; internal set; }
 
-        /// <summary>The other collider's object.</summary>
-        public GameObject gameObject
-        {
-            get { return collider != null ? collider.gameObject : null; }
-        }
-
         /// <summary>The other body's velocity minus this body's velocity at the moment of contact.</summary>
         public Vector3 relativeVelocity { get; internal set; }
 

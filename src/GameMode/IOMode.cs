@@ -28,13 +28,6 @@ namespace Assets.Game.Scripts.GameMode
 
         [SerializeField]
         private int _countdown;
-        public int countdown
-        {
-            get
-            {
-                return _countdown;
-            }
-        }
 
         private string[] _firstnames;
         private string[] _middlenames;

@@ -1,14 +1,10 @@
 namespace Assets.Game.Scripts.Item
 {
     /// <summary>
-    /// 道具类型: what a power-up box gives, in the order ItemManager.GetItem rolls them.
+    /// 道具类型: named by BaseGameMode's using alias only; ItemManager.GetItem rolls the five
+    /// power-up effects by number, so no value is named here.
     /// </summary>
     public enum ItemType
     {
-        Power,
-        Frozen,
-        Giant,
-        Reverse,
-        Fan,
     }
 }

@@ -29,9 +29,9 @@ public class UIEventListener : MonoBehaviour
     }
 
     /// <summary>
-    /// Stand-in only: one touch on the object, as NGUI's input would send it: onPress(go, true),
-    /// onPress(go, false), then onClick(go). An inactive object, or one whose UIButton is disabled,
-    /// takes no touch.
+    /// Stand-in only: one touch on the object, sent as NGUI's input sends it: the OnPress(true),
+    /// OnPress(false) and OnClick messages, which a listener hands to its delegates. An inactive
+    /// object, or one whose UIButton is disabled, takes no touch.
     /// </summary>
     public static void Press(GameObject go)
     {
@@ -44,22 +44,24 @@ public class UIEventListener : MonoBehaviour
         {
             return;
         }
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener == null || !listener.enabled)
+        go.Dispatch("OnPress", true);
+        go.Dispatch("OnPress", false);
+        go.Dispatch("OnClick");
+    }
+
+    private void OnPress(bool isPressed)
+    {
+        if (onPress != null)
         {
-            return;
+            onPress(gameObject, isPressed);
         }
-        if (listener.onPress != null)
+    }
+
+    private void OnClick()
+    {
+        if (onClick != null)
         {
-            listener.onPress(go, true);
-        }
-        if (listener.onPress != null)
-        {
-            listener.onPress(go, false);
-        }
-        if (listener.onClick != null)
-        {
-            listener.onClick(go);
+            onClick(gameObject);
         }
     }
 

@@ -100,10 +100,11 @@ namespace Assets.Game.Scripts
         public RewardPoolModel GoldCarPoolModel;
         public CarModel[] CarModels;
         /// <summary>
-        /// One model per game mode, in the order of GameModeType (Random first).
+        /// One model per game mode, found by its type.
         /// </summary>
         public GameModeModel[] GameModeModels;
         public MapModel[] MapModels;
+        public CountryModel[] CountryModels;
         #endregion
 
         #region Public Method

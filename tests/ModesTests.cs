@@ -152,7 +152,7 @@ namespace Tests
             foreach (Player p in players)
             {
                 Assert.NotEqual(string.Empty, p.nickname);
-                Assert.Contains(p.country, IOMode.COUNTRIES);
+                Assert.Contains(GlobalRes.Instance.CountryModels, c => c.abbreviation == p.country);
             }
             // Every player gets a name tag.
             Host.Step();

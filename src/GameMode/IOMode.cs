@@ -12,7 +12,7 @@ namespace Assets.Game.Scripts.GameMode
 {
     /// <summary>
     /// IO模式: the person (with the RaldaZo nickname) and COMPUTER_COUNT named computer players,
-    /// each with a country, all respawning after death; each kill scores KILL_SCORE, and players
+    /// each with a country drawn by weight from the country models, all respawning after death; each kill scores KILL_SCORE, and players
     /// grow by eating the map's food. The player list is kept sorted by score (UIGame's ranking and
     /// the crown read its order), and a 120 second countdown ends the game; UIResultIOMode then
     /// ranks the players.
@@ -21,10 +21,6 @@ namespace Assets.Game.Scripts.GameMode
     {
         public const int COMPUTER_COUNT = 7;
         public const int KILL_SCORE = 1;
-        /// <summary>
-        /// Three-letter country codes the players' countries are drawn from.
-        /// </summary>
-        public static readonly string[] COUNTRIES = new string[] { "CHN", "USA", "JPN", "KOR", "GBR", "DEU", "FRA", "RUS", "BRA", "IND" };
 
         [SerializeField]
         private int _countdown;
@@ -202,9 +198,27 @@ namespace Assets.Game.Scripts.GameMode
                 + _lastnames[UnityEngine.Random.Range(0, _lastnames.Length)];
         }
 
+        /// <summary>
+        /// The three-letter code of a country model picked by weight.
+        /// </summary>
         private string getRandomCountry()
         {
-            return COUNTRIES[UnityEngine.Random.Range(0, COUNTRIES.Length)];
+            CountryModel[] countries = GlobalRes.Instance.CountryModels;
+            int totalWeight = 0;
+            for (int i = 0; i < countries.Length; i++)
+            {
+                totalWeight += countries[i].weight;
+            }
+            int roll = UnityEngine.Random.Range(0, totalWeight);
+            for (int i = 0; i < countries.Length; i++)
+            {
+                roll -= countries[i].weight;
+                if (roll < 0)
+                {
+                    return countries[i].abbreviation;
+                }
+            }
+            return countries[0].abbreviation;
         }
     }
 }

@@ -1,19 +1,16 @@
 using UnityEngine;
 using ELROREL.Core;
-using Assets.Game.Scripts.Item;
-using Assets.Game.Scripts.Model;
-using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.UI;
 
 namespace Assets.Game.Scripts.GameMode
 {
     /// <summary>
-    /// 占领模式: the person has 3 lives and one revive offer; the map's flag is shown and the clock
-    /// counts up. While the person stands within OCCUPY_RADIUS of the flag the occupation grows;
+    /// 占领模式: played as EndlessMode is (3 lives and one revive offer, computer players topped up),
+    /// but the map's flag is shown and the clock counts up. While the person stands within OCCUPY_RADIUS of the flag the occupation grows;
     /// when it reaches OCCUPY_TIME the occupation succeeds and the game ends, and UIResult
     /// compares the game time with the best time.
     /// </summary>
-    public class OccupyMode : BaseGameMode
+    public class OccupyMode : EndlessMode
     {
         /// <summary>
         /// Seconds at the flag needed to occupy it.
@@ -49,49 +46,20 @@ namespace Assets.Game.Scripts.GameMode
 
         public override void InitGameEnter()
         {
-            ItemManager.IsCanBrushItem = true;
-            Player.AllComputerTargetIsPerson = false;
-            CreateNewPersonPlayer(0, 3, 1);
-            SimpleCreateNewComputerPlayer(1);
-            SimpleCreateNewComputerPlayer(2);
-            SimpleCreateNewComputerPlayer(3);
+            base.InitGameEnter();
             _occupyValue = 0;
             _isSuccessOccupy = false;
             gameTimerManager.Regist(runClock, 1f, -1, TimerStateType.Normal);
-            gameTimerManager.Regist(runBrushComputer, 1f, -1, TimerStateType.Normal);
             mapManager.flag.SetActive(true);
-            mapManager.gems.SetActive(false);
-        }
-
-        public override void RunGameEnter()
-        {
-
-        }
-
-        public override void EndGameEnter()
-        {
-
-        }
-
-        public override void InitGameExecute(float deltaTime)
-        {
-
         }
 
         public override void RunGameExecute(float deltaTime)
         {
-            if (isPause)
+            base.RunGameExecute(deltaTime);
+            if (!isPause)
             {
-                return;
+                runOccupy(deltaTime);
             }
-
-            gameTimerManager.Update(deltaTime);
-            runOccupy(deltaTime);
-        }
-
-        public override void EndGameExecute(float deltaTime)
-        {
-
         }
 
         private void runClock(Timer timer)
@@ -116,15 +84,6 @@ namespace Assets.Game.Scripts.GameMode
                     _isSuccessOccupy = true;
                     EndGame();
                 }
-            }
-        }
-
-        private void runBrushComputer(Timer timer)
-        {
-            if (Player.GetPlayerList().Count < 4)
-            {
-                AIModel ai = GlobalRes.Instance.AIModels[UnityEngine.Random.Range(1, 4)];
-                SimpleRandomCreateNewComputerPlayer(ai);
             }
         }
     }

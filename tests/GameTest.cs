@@ -5,6 +5,9 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Assets.Game.Scripts;
+using Assets.Game.Scripts.RaldaZo;
+using ELROREL.Core;
+using ELROREL.UI;
 using Example;
 using TNet;
 using UnityEngine;
@@ -22,6 +25,9 @@ namespace Tests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The text of each alert that opened, in order.</summary>
+        protected readonly List<string> _alerts = new List<string>();
+
         protected GameTest()
         {
             Host.Reset();
@@ -29,17 +35,29 @@ namespace Tests
             PlayerPrefs.path = Path.Combine(_folder, "prefs.json");
             UnityEngine.Random.InitState(7);
             ResetStatics();
+            // The RaldaZo server is looked for on this machine; where none listens a report fails at once.
+            RaldaZoRanklistHelper.baseAddress = "http://127.0.0.1:9";
             TNManager.LeaveChannel();
             PlaceholderMap.Register();
+            UIManager.onOpen += onOpen;
         }
 
         public void Dispose()
         {
+            UIManager.onOpen -= onOpen;
             Exception[] exceptions = Host.exceptions.ToArray();
             Host.Reset();
             Directory.Delete(_folder, true);
             // A message that threw is logged and the frame goes on, as in Unity; a test still fails on it.
             Assert.Empty(exceptions);
+        }
+
+        private void onOpen(string name, GameObject go)
+        {
+            if (name == "UIAlert")
+            {
+                _alerts.Add(go.GetComponent<UIAlert>().lab_Text.text);
+            }
         }
 
         /// <summary>
@@ -77,6 +95,21 @@ namespace Tests
                 if (listener.gameObject.name == name && listener.gameObject.activeInHierarchy)
                 {
                     return listener.gameObject;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The active object of that type, or null.
+        /// </summary>
+        protected static T Get<T>() where T : Component
+        {
+            foreach (T c in UnityEngine.Object.FindObjectsOfType<T>())
+            {
+                if (c.gameObject.activeInHierarchy)
+                {
+                    return c;
                 }
             }
             return null;

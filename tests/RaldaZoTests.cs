@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.Data;
+using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.UI;
 using ELROREL.Core;
@@ -24,7 +25,6 @@ namespace Tests
     {
         private readonly Process _server;
         private readonly string _codes = Path.GetTempFileName();
-        private readonly List<string> _alerts = new List<string>();
 
         public RaldaZoTests()
         {
@@ -41,25 +41,15 @@ namespace Tests
             Assert.StartsWith("RaldaZoServer listening", _server.StandardOutput.ReadLine());
             _server.StandardOutput.ReadToEndAsync();
             RaldaZoRanklistHelper.baseAddress = "http://127.0.0.1:" + port;
-            UIManager.onOpen += onOpen;
             StartToMenu();
         }
 
         public new void Dispose()
         {
-            UIManager.onOpen -= onOpen;
             _server.Kill();
             _server.WaitForExit();
             File.Delete(_codes);
             base.Dispose();
-        }
-
-        private void onOpen(string name, GameObject go)
-        {
-            if (name == "UIAlert")
-            {
-                _alerts.Add(go.GetComponent<UIAlert>().lab_Text.text);
-            }
         }
 
         private static string Text(string key)
@@ -97,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRanklistShowsReportedScoresBestFirstAndThePlayersOwnRank()
+        public void AFinishedMatchReportsItsBestToTheRanklistBesideOtherPlayers()
         {
             RaldaZoRanklistHelper helper = RaldaZoRanklistHelper.Instance;
             string me = helper.identifier;
@@ -106,14 +96,24 @@ namespace Tests
             helper.raldazo_Nickname = "Rival";
             GameLocalDataHelper.Instance.data.bestScore = 50;
             GameLocalDataHelper.Instance.data.bestTimeOccupyMode = 30;
-            bool reported = false;
-            helper.ReportScore(r => reported = r);
-            Assert.True(reported);
+            helper.ReportScore();
             helper.identifier = me;
             helper.raldazo_Nickname = "Me";
-            GameLocalDataHelper.Instance.data.bestScore = 20;
+            GameLocalDataHelper.Instance.data.bestScore = 0;
             GameLocalDataHelper.Instance.data.bestTimeOccupyMode = 25;
-            helper.ReportScore(r => reported = r);
+            GameLocalDataHelper.Instance.data.games = 5;
+
+            Press("but_Start");
+            Press("but_Start");
+            BaseGameMode.Instance.personPlayer.score = 20;
+            while (BaseGameMode.Instance.flow != GameFlow.EndGame)
+            {
+                BaseGameMode.Instance.DiePlayer(BaseGameMode.Instance.personPlayer);
+                Host.Run(3);
+            }
+            RunUntil(() => Get<UIResult>() != null, 3);
+            Press("but_Exit");
+            RunUntil(() => Find("but_Ranking") != null, 10);
 
             Press("but_Ranking");
             UIRanklist list = gbb.GetUIManager.OpenUI<UIRanklist>("UIRanklist");

@@ -3,6 +3,7 @@ using UnityEngine;
 using ELROREL.Core;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Data;
+using Assets.Game.Scripts.RaldaZo;
 
 namespace Assets.Game.Scripts.UI
 {
@@ -51,8 +52,8 @@ namespace Assets.Game.Scripts.UI
         }
 
         /// <summary>
-        /// Fills the labels, records a new best and saves; the gold box is offered only when the
-        /// ads helper reports an ad for placement 1006, the car box while gold covers its 300.
+        /// Fills the labels, records a new best, saves and reports it; the gold box is offered only
+        /// when the ads helper reports an ad for placement 1006, the car box while gold covers its 300.
         /// </summary>
         public override void Reset()
         {
@@ -63,6 +64,7 @@ namespace Assets.Game.Scripts.UI
 
             gameModeConfig();
             GameLocalDataHelper.Instance.Save();
+            RaldaZoRanklistHelper.Instance.ReportScore();
 
             setGetGoldBoxActive(0);
             RaldaZoAdsHelper.Instance.CheckIsShowAdButton(1006, setGetGoldBoxActive);

@@ -3,6 +3,7 @@ using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.PlayerLocal;
+using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.Rank;
 using UnityEngine;
 using ELROREL.Core;
@@ -118,6 +119,7 @@ namespace Assets.Game.Scripts.UI
 			{
 				RankHelper.Instance.CalculateRank(-1);
 			}
+			RaldaZoRanklistHelper.Instance.ReportScore();
 			
 			playTween.Play(true);
 			

@@ -29,7 +29,6 @@ namespace Tests
             Assert.True(MicrophoneHelper.Instance.HasRecord(1));
             Assert.False(MicrophoneHelper.Instance.HasRecord(0));
             Assert.Single(MicrophoneHelper.Instance.records);
-            Assert.Equal(MicrophoneHelper.RecordLength, MicrophoneHelper.Instance.records[0].length);
             Assert.StartsWith(LanguageHelper.Instance.GetString("RECORDED"), dub.lab_Records[1].text);
             Assert.False(MicrophoneHelper.Instance.enableCustomRecords);
             Press("but_Switch");

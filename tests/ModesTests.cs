@@ -43,18 +43,6 @@ namespace Tests
             return BaseGameMode.Instance;
         }
 
-        private static T Get<T>() where T : Component
-        {
-            foreach (T c in Object.FindObjectsOfType<T>())
-            {
-                if (c.gameObject.activeInHierarchy)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         private static void Kill(Player player, Player killer)
         {
             player.SetLastCollisionPlayer(killer, 3f);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -11,7 +10,6 @@ using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.UI;
 using ELROREL.Core;
 using ELROREL.Sdk;
-using ELROREL.UI;
 using UnityEngine;
 using Xunit;
 

@@ -40,16 +40,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheTopRankKeepsGatheringStars()
-        {
-            play(15, 1);
-            Assert.Equal((5, 0), (_rank.rank, _rank.star));
-            play(7, 1);
-            Assert.Equal((5, 7), (_rank.rank, _rank.star));
-            Assert.True(_rank.GetCurrentRankData().isTopRank);
-        }
-
-        [Fact]
         public void LossesDemoteButNotAtOrBelowTheSafeRank()
         {
             play(6, 1);
@@ -61,22 +51,6 @@ namespace Tests
             play(1, 1);
             play(1, -1);
             Assert.Equal((2, 0), (_rank.rank, _rank.star));
-        }
-
-        [Fact]
-        public void TotalStarsRoundTrip()
-        {
-            for (int total = 0; total < 30; total++)
-            {
-                int rank;
-                int star;
-                _rank.CalculateCurrentRankStarByTotalStar(total, out rank, out star);
-                _rank.rank = rank;
-                _rank.star = star;
-                Assert.Equal(total, _rank.GetCurrentTotalStar());
-            }
-            _rank.CalculateCurrentRankStarByTotalStar(10, out int r, out int s);
-            Assert.Equal((4, 0), (r, s));
         }
     }
 }

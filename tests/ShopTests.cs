@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.UI;
 using ELROREL.Core;
 using ELROREL.Sdk;
-using ELROREL.UI;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -17,12 +14,10 @@ namespace Tests
     [Collection("Engine")]
     public class ShopTests : GameTest, IDisposable
     {
-        private readonly List<string> _alerts = new List<string>();
 
         public ShopTests()
         {
             RaldaZoSdkBilling.Clear();
-            UIManager.onOpen += onOpen;
             StartToMenu();
             Press("but_SelectCar");
             Press("but_Shop");
@@ -30,17 +25,8 @@ namespace Tests
 
         public new void Dispose()
         {
-            UIManager.onOpen -= onOpen;
             RaldaZoSdkBilling.Clear();
             base.Dispose();
-        }
-
-        private void onOpen(string name, GameObject go)
-        {
-            if (name == "UIAlert")
-            {
-                _alerts.Add(go.GetComponent<UIAlert>().lab_Text.text);
-            }
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.RaldaZo;
-using Assets.Game.Scripts.Rank;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using Assets.Game.Scripts.UI;
 using ELROREL.Core;
@@ -18,11 +17,9 @@ namespace Assets.Game.Scripts
     {
         void Awake()
         {
-            // Each helper reads its saved state again, so a restart sees what is stored now;
-            // LanguageHelper reads its table on first use.
-            GameLocalDataHelper.Instance.Load();
+            // The local data, the rank and the language table are read on first use; the RaldaZo
+            // helper's Instance leaves its nickname unread until Init.
             RaldaZoRanklistHelper.Instance.Init();
-            RankHelper.Instance.Init();
 
             DontDestroyOnLoad(gameObject);
 

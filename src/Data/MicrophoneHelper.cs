@@ -14,14 +14,14 @@ namespace Assets.Game.Scripts.Data
         /// <summary>
         /// 录音槽数量
         /// </summary>
-        public const int RecordCount = 3;
+        public const int RECORD_COUNT = 3;
         /// <summary>
         /// Seconds each record lasts.
         /// </summary>
-        public const int RecordLength = 2;
-        private const int Frequency = 44100;
+        public const int RECORD_LENGTH = 2;
+        private const int FREQUENCY = 44100;
         private static MicrophoneHelper _Instance;
-        private AudioClip[] _slots = new AudioClip[RecordCount];
+        private AudioClip[] _slots = new AudioClip[RECORD_COUNT];
         /// <summary>
         /// 是否使用自定义录音; saved in PlayerPrefs.
         /// </summary>
@@ -60,7 +60,7 @@ namespace Assets.Game.Scripts.Data
             return _slots[slot] != null;
         }
         /// <summary>
-        /// Starts recording RecordLength seconds into the slot, replacing what it held; false when
+        /// Starts recording RECORD_LENGTH seconds into the slot, replacing what it held; false when
         /// there is no microphone.
         /// </summary>
         public bool Record(int slot)
@@ -70,7 +70,7 @@ namespace Assets.Game.Scripts.Data
                 return false;
             }
             // A recording that does not loop stops by itself once the clip is full.
-            _slots[slot] = Microphone.Start(Microphone.devices[0], false, RecordLength, Frequency);
+            _slots[slot] = Microphone.Start(Microphone.devices[0], false, RECORD_LENGTH, FREQUENCY);
             List<AudioClip> clips = new List<AudioClip>();
             for (int i = 0; i < _slots.Length; i++)
             {

@@ -12,10 +12,10 @@ namespace Assets.Game.Scripts.GameMode
 {
     /// <summary>
     /// IO模式: the person (with the RaldaZo nickname) and COMPUTER_COUNT named computer players,
-    /// each with a country drawn by weight from the country models, all respawning after death; each kill scores KILL_SCORE, and players
-    /// grow by eating the map's food. The player list is kept sorted by score (UIGame's ranking and
-    /// the crown read its order), and a 120 second countdown ends the game; UIResultIOMode then
-    /// ranks the players.
+    /// each with a country drawn by weight from the country models, all respawning after death;
+    /// each kill scores KILL_SCORE, and players grow by eating the map's food. The player list is
+    /// kept sorted by score (UIGame's ranking and the crown read its order), and a 120 second
+    /// countdown ends the game; UIResultIOMode then ranks the players.
     /// </summary>
     public class IOMode : BaseGameMode
     {

@@ -6,9 +6,9 @@ namespace Assets.Game.Scripts.GameMode
 {
     /// <summary>
     /// 占领模式: played as EndlessMode is (3 lives and one revive offer, computer players topped up),
-    /// but the map's flag is shown and the clock counts up. While the person stands within OCCUPY_RADIUS of the flag the occupation grows;
-    /// when it reaches OCCUPY_TIME the occupation succeeds and the game ends, and UIResult
-    /// compares the game time with the best time.
+    /// but the map's flag is shown and the clock counts up. While the person stands within
+    /// OCCUPY_RADIUS of the flag the occupation grows; when it reaches OCCUPY_TIME the occupation
+    /// succeeds and the game ends, and UIResult compares the game time with the best time.
     /// </summary>
     public class OccupyMode : EndlessMode
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Game.Scripts.Data;
 using ELROREL.Core;
-using ELROREL.Core.Manager;
 
 namespace Assets.Game.Scripts.UI
 {

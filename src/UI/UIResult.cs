@@ -52,8 +52,9 @@ namespace Assets.Game.Scripts.UI
         }
 
         /// <summary>
-        /// Fills the labels, records a new best, saves and reports it; the gold box is offered only
-        /// when the ads helper reports an ad for placement 1006, the car box while gold covers its 300.
+        /// Fills the labels, records a new best, saves and reports it; the gold box is offered
+        /// only when the ads helper reports an ad for placement 1006, the car box while gold
+        /// covers its 300.
         /// </summary>
         public override void Reset()
         {

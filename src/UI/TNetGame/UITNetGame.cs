@@ -10,7 +10,8 @@ using TNet;
 namespace Assets.Game.Scripts.UI.TNetGame
 {
     /// <summary>
-    /// The online match's HUD: scores, the clock, the controls feeding TNetInput, buff tips and the exit.
+    /// The online match's HUD: scores, the clock, the controls feeding TNetInput, buff tips and
+    /// the exit.
     /// </summary>
     [AddComponentMenu("Game/UI/TNetGame/UITNetGame")]
     public class UITNetGame : UIBase

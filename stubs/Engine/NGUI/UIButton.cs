@@ -2,16 +2,11 @@
 using UnityEngine;
 
 /// <summary>
-/// A button: the normal sprite it shows on its target's UISprite, and whether it is enabled
+/// A button: the normal sprite it shows on its UISprite, and whether it is enabled
 /// (a disabled button takes no touch, see <see cref="UIEventListener.Press"/>).
 /// </summary>
 public class UIButton : MonoBehaviour
 {
-    /// <summary>The object whose UISprite shows the button's sprite; its own object when null.</summary>
-    /// <remarks>Hidden so a prefab that leaves it out keeps null (its own object), not a blank child.</remarks>
-    [HideInInspector]
-    public GameObject tweenTarget;
-
     [SerializeField]
     private string _normalSprite;
     [SerializeField]
@@ -23,7 +18,7 @@ public class UIButton : MonoBehaviour
         set
         {
             _normalSprite = value;
-            UISprite sprite = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UISprite>();
+            UISprite sprite = GetComponent<UISprite>();
             if (sprite != null)
             {
                 sprite.spriteName = value;

@@ -1,24 +1,17 @@
-// Stand-in for NGUI's UIPlayTween: plays a group of tweens and runs onFinished when all have ended.
+// Stand-in for NGUI's UIPlayTween: plays its object's tweens and runs onFinished when all have ended.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Plays the tweens of <see cref="tweenGroup"/> on its target (its own object when
-/// <see cref="tweenTarget"/> is null; with children when <see cref="includeChildren"/>), activating
-/// the target first, and runs <see cref="onFinished"/> once every one of them has finished (at once
-/// when there is none).
+/// Plays the tweens on its own object, activating it first, and runs <see cref="onFinished"/> once
+/// every one of them has finished (at once when there is none).
 /// </summary>
 public class UIPlayTween : MonoBehaviour
 {
     /// <summary>The UIPlayTween whose onFinished is running.</summary>
     public static UIPlayTween current;
 
-    /// <remarks>Hidden so a prefab that leaves it out keeps null (its own object), not a blank child.</remarks>
-    [HideInInspector]
-    public GameObject tweenTarget;
-    public int tweenGroup = 0;
-    public bool includeChildren;
     /// <summary>Restart each tween from its beginning rather than from where it stands.</summary>
     public bool resetOnPlay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -28,21 +21,16 @@ public class UIPlayTween : MonoBehaviour
 
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        if (!go.activeSelf)
+        if (!gameObject.activeSelf)
         {
-            go.SetActive(true);
+            gameObject.SetActive(true);
         }
 
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.components.OfType<UITweener>().ToArray();
+        UITweener[] tweens = gameObject.components.OfType<UITweener>().ToArray();
         int playId = ++_playId;
         _active = 0;
         foreach (UITweener tween in tweens)
         {
-            if (tween.tweenGroup != tweenGroup)
-            {
-                continue;
-            }
             _active++;
             tween.Play(forward);
             if (resetOnPlay)

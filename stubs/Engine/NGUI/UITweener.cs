@@ -5,27 +5,16 @@ using UnityEngine;
 
 /// <summary>
 /// Base of NGUI's tweens. A tween runs while it is enabled: after its delay it moves its factor
-/// from 0 to 1 (or back when played in reverse) over its duration, in unscaled time unless
-/// <see cref="ignoreTimeScale"/> is false. A Once tween then disables itself and runs onFinished.
+/// from 0 to 1 (or back when played in reverse) over its duration, in unscaled time. It then
+/// disables itself and runs onFinished.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style
-    {
-        Once,
-        Loop,
-        PingPong,
-    }
-
     /// <summary>The tween whose onFinished is running.</summary>
     public static UITweener current;
 
-    public Style style = Style.Once;
     public float duration = 1f;
     public float delay = 0f;
-    public bool ignoreTimeScale = true;
-    /// <summary>UIPlayTween plays only the tweens of its group.</summary>
-    public int tweenGroup = 0;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     /// <summary>One-shot callbacks of the current play (UIPlayTween waits on them).</summary>
@@ -72,7 +61,7 @@ public abstract class UITweener : MonoBehaviour
 
     private void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        float dt = Time.unscaledDeltaTime;
         if (_delayLeft > 0f)
         {
             _delayLeft -= dt;
@@ -84,17 +73,7 @@ public abstract class UITweener : MonoBehaviour
         }
 
         _factor += (duration > 0f ? dt / duration : 1f) * _direction;
-        if (style == Style.Loop && (_factor > 1f || _factor < 0f))
-        {
-            _factor -= (float)Math.Floor(_factor);
-        }
-        else if (style == Style.PingPong && (_factor > 1f || _factor < 0f))
-        {
-            _factor = _factor > 1f ? 2f - _factor : -_factor;
-            _direction = -_direction;
-        }
-
-        if (style == Style.Once && (_factor >= 1f || _factor <= 0f))
+        if (_factor >= 1f || _factor <= 0f)
         {
             _factor = Mathf.Clamp01(_factor);
             Sample(_factor, true);

@@ -4,7 +4,7 @@ using System;
 namespace TNet
 {
     /// <summary>
-    /// Marks a method that TNObject.Send may call by name.
+    /// Marks a method that a remote call (TNObject.Send) names.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
     public class RFC : Attribute
@@ -26,6 +26,5 @@ namespace TNet
     public enum Target
     {
         Others,
-        OthersSaved,
     }
 }

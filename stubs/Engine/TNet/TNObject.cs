@@ -1,13 +1,11 @@
-// Stand-in for TNet and its server: a network object, always this client's; RFCs to this client run at once.
-using System.Linq;
-using System.Reflection;
+// Stand-in for TNet and its server: a network object, always this client's; RFCs to others go nowhere.
 using UnityEngine;
 
 namespace TNet
 {
     /// <summary>
-    /// A networked object. With no other client every object is this client's own; a remote call
-    /// runs here at once when its target includes this client, and goes nowhere for Others.
+    /// A networked object. With no other client every object is this client's own, and a remote
+    /// call to the others goes nowhere.
     /// </summary>
     public class TNObject : MonoBehaviour
     {
@@ -28,25 +26,11 @@ namespace TNet
         }
 
         /// <summary>
-        /// Calls the [RFC] method of that name on this object's components, for targets that
-        /// include this client.
+        /// Sends the call of the [RFC] method of that name to the target; the game sends only to the
+        /// others, of whom there are none.
         /// </summary>
         public void Send(string rfcName, Target target, params object[] objs)
         {
-            if (target == Target.Others || target == Target.OthersSaved)
-            {
-                return;
-            }
-            foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToArray())
-            {
-                foreach (MethodInfo method in behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    if (method.Name == rfcName && method.IsDefined(typeof(RFC), true))
-                    {
-                        method.Invoke(behaviour, objs);
-                    }
-                }
-            }
         }
 
         /// <summary>

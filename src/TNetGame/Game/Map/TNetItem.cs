@@ -7,8 +7,9 @@ using Assets.Game.Scripts.TNetGame.Game.Player.State;
 namespace Assets.Game.Scripts.TNetGame.Game.Map
 {
 	/// <summary>
-	/// TNet道具: the online buff box, one at a time. The client that owns the car touching it gives
-	/// that car one of the five buffs, which SetCurrentBuffID sends to the other clients, and removes it.
+	/// TNet道具: the online buff box, one at a time. The client that owns the car touching it
+	/// gives that car one of the five buffs, which SetCurrentBuffID sends to the other clients,
+	/// and removes it.
 	/// </summary>
 	[RequireComponent(typeof(TNObject))]
 	[RequireComponent(typeof(Collider))]

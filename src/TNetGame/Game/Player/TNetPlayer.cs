@@ -232,7 +232,8 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 		}
 
 		/// <summary>
-		/// Drops the player 6 units above a weighted random spawn point, with no buff, as Player.FlipPlayer does.
+		/// Drops the player 6 units above a weighted random spawn point, with no buff, as
+		/// Player.FlipPlayer does.
 		/// </summary>
 		public void ResetTNetPlayerToRandomPosition() {
 			BrushPoint point = TNetGameManager.GetInstance().mapManager.RandomGetPlayerBrushPointByWeight();

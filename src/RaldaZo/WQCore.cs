@@ -1,0 +1,4 @@
+// Named by the using line of RaldaZoRanklistHelper; it holds nothing that file uses.
+namespace WQ.Core
+{
+}

@@ -294,5 +294,25 @@ namespace Tests
             Assert.True(scenery == null);
             RunUntil(() => broken == null, broken.lifeTime + 1);
         }
+
+        [Fact]
+        public void TheFanBlowsTheCarAheadAlongItsHeadingAndNotItsOwnTurnedCar()
+        {
+            BaseGameMode mode = Start(GameModeType.EndlessMode);
+            Player person = mode.personPlayer;
+            Rigidbody body = person.myController.myRigidbody;
+            Quaternion heading = Quaternion.Euler(0, 33, 0);
+            person.ResetPlayer(body.position, heading);
+            Player ahead = Player.GetPlayerList().Find(p => p.isComputer);
+            ahead.ResetPlayer(body.position + heading * Vector3.forward * 5, heading);
+            RunUntil(() => person.GetIsOnTheGround() && person.IsSleeping(), 3);
+            Vector3 at = body.position;
+            Vector3 aheadAt = ahead.myController.myRigidbody.position;
+
+            person.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.Fan);
+            Host.Run(1);
+            Assert.True((body.position - at).magnitude < 0.1f);
+            Assert.True(Vector3.Dot(ahead.myController.myRigidbody.position - aheadAt, heading * Vector3.forward) > 8f);
+        }
     }
 }

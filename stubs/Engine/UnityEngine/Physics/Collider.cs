@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine: Collider and BoxCollider, every collider an axis-aligned box.
+// Stand-in for the Unity engine: Collider and BoxCollider, every collider a box turned with its object.
 using System;
 
 namespace UnityEngine
 {
-    /// <summary>A shape that takes part in physics. Here every collider is a box (center and size in local space).</summary>
+    /// <summary>A shape that takes part in physics. Here every collider is a box (center and size in local space), turned with its object.</summary>
     public abstract class Collider : Component
     {
         /// <summary>A disabled collider is ignored by physics and queries.</summary>
@@ -43,7 +43,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The world-space axis-aligned box around this collider: the eight corners of the local box moved by the
-        /// transform's position, rotation and lossy scale.
+        /// transform's position, rotation and lossy scale. Resting on the ground uses it, and so does the first,
+        /// rough overlap test.
         /// </summary>
         internal void GetWorldBox(out Vector3 min, out Vector3 max)
         {
@@ -61,6 +62,22 @@ namespace UnityEngine
                 min = new Vector3(Math.Min(min.x, world.x), Math.Min(min.y, world.y), Math.Min(min.z, world.z));
                 max = new Vector3(Math.Max(max.x, world.x), Math.Max(max.y, world.y), Math.Max(max.z, world.z));
             }
+        }
+
+        /// <summary>
+        /// The world-space box of this collider as it is turned: its <paramref name="middle"/>, its three edge
+        /// directions (the transform's right, up and forward) and its <paramref name="half"/> size along each, scaled
+        /// by the transform's lossy scale.
+        /// </summary>
+        internal void GetTurnedBox(out Vector3 middle, out Vector3[] axes, out Vector3 half)
+        {
+            Transform t = transform;
+            Vector3 scale = t.lossyScale;
+            Quaternion rotation = t.rotation;
+            middle = t.position + rotation * Vector3.Scale(center, scale);
+            axes = new[] { rotation * Vector3.right, rotation * Vector3.up, rotation * Vector3.forward };
+            half = Vector3.Scale(size * 0.5f, scale);
+            half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
         }
     }
 

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Plain physics: every collider is an axis-aligned box. Each fixed step moves the bodies, lets a solid dynamic
-    /// box rest on top of a solid static box (the only contact response), and reports overlap changes as
-    /// OnTriggerEnter/Stay/Exit and OnCollisionEnter.
+    /// Plain physics: every collider is a box turned with its object. Each fixed step moves the bodies, lets a solid
+    /// dynamic box rest on top of a solid static box (the only contact response, on the axis-aligned boxes around
+    /// them), and reports overlap changes of the turned boxes as OnTriggerEnter/Stay/Exit and OnCollisionEnter.
     /// </summary>
     public static class Physics
     {
@@ -20,13 +20,16 @@ namespace UnityEngine
         /// <summary>Acceleration of every body that uses gravity.</summary>
         internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        /// <summary>One live collider of a step: its body and world box.</summary>
+        /// <summary>One live collider of a step: its body, the axis-aligned world box around it and its turned box.</summary>
         private struct Entry
         {
             public Collider collider;
             public Rigidbody body;
             public Vector3 min;
             public Vector3 max;
+            public Vector3 middle;
+            public Vector3[] axes;
+            public Vector3 half;
         }
 
         /// <summary>Every collider physics sees now: enabled, alive and active in the scene.</summary>
@@ -183,12 +186,43 @@ namespace UnityEngine
             return top == float.MinValue ? 0f : Math.Max(top - min.y, 1e-6f);
         }
 
-        /// <summary>Whether two boxes overlap or touch (within the contact offset).</summary>
+        /// <summary>
+        /// Whether two boxes overlap or touch (within the contact offset): the axis-aligned boxes around them first,
+        /// then the turned boxes on each axis that could part them (the three edge directions of each box and the
+        /// cross products of one's with the other's).
+        /// </summary>
         private static bool Touch(in Entry a, in Entry b)
         {
-            return a.min.x <= b.max.x + ContactOffset && b.min.x <= a.max.x + ContactOffset
+            if (!(a.min.x <= b.max.x + ContactOffset && b.min.x <= a.max.x + ContactOffset
                 && a.min.y <= b.max.y + ContactOffset && b.min.y <= a.max.y + ContactOffset
-                && a.min.z <= b.max.z + ContactOffset && b.min.z <= a.max.z + ContactOffset;
+                && a.min.z <= b.max.z + ContactOffset && b.min.z <= a.max.z + ContactOffset))
+            {
+                return false;
+            }
+            Vector3 between = b.middle - a.middle;
+            for (int i = 0; i < 15; i++)
+            {
+                Vector3 axis = i < 3 ? a.axes[i] : i < 6 ? b.axes[i - 3] : Vector3.Cross(a.axes[(i - 6) / 3], b.axes[(i - 6) % 3]);
+                float length = axis.magnitude;
+                // Parallel edges give no axis of their own.
+                if (length < 1e-6f)
+                {
+                    continue;
+                }
+                axis = axis / length;
+                if (Math.Abs(Vector3.Dot(between, axis)) > Reach(a, axis) + Reach(b, axis) + ContactOffset)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>How far a turned box reaches from its middle along the unit <paramref name="axis"/>.</summary>
+        private static float Reach(in Entry e, Vector3 axis)
+        {
+            return e.half.x * Math.Abs(Vector3.Dot(e.axes[0], axis)) + e.half.y * Math.Abs(Vector3.Dot(e.axes[1], axis))
+                + e.half.z * Math.Abs(Vector3.Dot(e.axes[2], axis));
         }
 
         private static Vector3 Min(Vector3 a, Vector3 b)
@@ -216,6 +250,10 @@ namespace UnityEngine
         {
             Dictionary<long, (Collider a, Collider b, bool trigger)> now = new Dictionary<long, (Collider, Collider, bool)>();
             List<Action> messages = new List<Action>();
+            for (int i = 0; i < entries.Length; i++)
+            {
+                entries[i].collider.GetTurnedBox(out entries[i].middle, out entries[i].axes, out entries[i].half);
+            }
             for (int i = 0; i < entries.Length; i++)
             {
                 if (entries[i].body == null)
@@ -292,22 +330,25 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Every collider (triggers too) that a ray from <paramref name="origin"/> enters within <paramref name="maxDistance"/>, nearest first. A collider holding the origin is not hit.</summary>
+        /// <summary>Every collider (triggers too) whose turned box a ray from <paramref name="origin"/> enters within <paramref name="maxDistance"/>, nearest first. A collider holding the origin is not hit.</summary>
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
             Vector3 dir = direction.normalized;
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider col in LiveColliders())
             {
-                col.GetWorldBox(out Vector3 min, out Vector3 max);
+                // Along the turned box's own edge directions it spans -half to half.
+                col.GetTurnedBox(out Vector3 middle, out Vector3[] axes, out Vector3 half);
+                Vector3 min = -half;
+                Vector3 max = half;
                 float enter = 0f;
                 float exit = maxDistance;
                 bool inside = true;
                 bool miss = false;
                 for (int axis = 0; axis < 3 && !miss; axis++)
                 {
-                    float o = Axis(origin, axis);
-                    float d = Axis(dir, axis);
+                    float o = Vector3.Dot(origin - middle, axes[axis]);
+                    float d = Vector3.Dot(dir, axes[axis]);
                     if (o < Axis(min, axis) || o > Axis(max, axis))
                     {
                         inside = false;
@@ -332,7 +373,7 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        /// <summary>Every collider (triggers too) whose box lies within <paramref name="radius"/> of <paramref name="position"/>.</summary>
+        /// <summary>Every collider (triggers too) whose turned box lies within <paramref name="radius"/> of <paramref name="position"/>.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             return OverlapSphere(position, radius, -1);
@@ -348,9 +389,11 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                col.GetWorldBox(out Vector3 min, out Vector3 max);
-                Vector3 closest = Max(min, Min(max, position));
-                if ((closest - position).sqrMagnitude <= radius * radius)
+                // The sphere's middle in the turned box's own frame, where the box spans -half to half.
+                col.GetTurnedBox(out Vector3 middle, out Vector3[] axes, out Vector3 half);
+                Vector3 local = new Vector3(Vector3.Dot(position - middle, axes[0]), Vector3.Dot(position - middle, axes[1]), Vector3.Dot(position - middle, axes[2]));
+                Vector3 closest = Max(-half, Min(half, local));
+                if ((closest - local).sqrMagnitude <= radius * radius)
                 {
                     found.Add(col);
                 }

@@ -8,7 +8,6 @@ using Assets.Game.Scripts.Map.BombObject;
 using Assets.Game.Scripts.Map.FlyObject;
 using Assets.Game.Scripts.Map.Group;
 using Assets.Game.Scripts.Map.MapExtend;
-using Assets.Game.Scripts.Model;
 using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.TNetGame.Enumeration;
 using Assets.Game.Scripts.TNetGame.Game;
@@ -25,20 +24,14 @@ namespace Example
     public static class PlaceholderMap
     {
         /// <summary>
-        /// The online match's mode, which the online map's manager plays.
-        /// </summary>
-        public static TNetGameMode OnlineGameMode = TNetGameMode.PersonalMode;
-
-        /// <summary>
-        /// Registers the placeholder map for every scene name, and the online map for each map's online scene.
+        /// Registers the placeholder map for every scene name, and the online map for each map's online scene: the
+        /// first map's plays the personal mode, the second map's the team mode.
         /// </summary>
         public static void Register()
         {
             Host.RegisterScene("*", Build);
-            foreach (MapModel map in GlobalRes.Instance.MapModels)
-            {
-                Host.RegisterScene(map.tnetSceneName, BuildOnline);
-            }
+            Host.RegisterScene(GlobalRes.Instance.MapModels[0].tnetSceneName, () => BuildOnline(TNetGameMode.PersonalMode));
+            Host.RegisterScene(GlobalRes.Instance.MapModels[1].tnetSceneName, () => BuildOnline(TNetGameMode.TeamMode));
         }
 
         /// <summary>
@@ -81,10 +74,10 @@ namespace Example
 
         /// <summary>
         /// Builds the online map: the ground, a map manager that only holds the spawn points (debug, so it starts no
-        /// local mode), the match manager with its buff boxes, a networked box, a wind zone, and the networked bombs and
-        /// fly stones.
+        /// local mode), the match manager playing the given mode with its buff boxes, a networked box, a wind zone, and
+        /// the networked bombs and fly stones.
         /// </summary>
-        public static void BuildOnline()
+        public static void BuildOnline(TNetGameMode gameMode)
         {
             BuildGround();
             GameObject camera = new GameObject("Main Camera");
@@ -102,7 +95,7 @@ namespace Example
             GameObject manager = Inactive("TNetGameManager");
             TNetGameManager gameManager = manager.AddComponent<TNetGameManager>();
             gameManager.mapManager = mapManager;
-            gameManager.gameMode = OnlineGameMode;
+            gameManager.gameMode = gameMode;
             gameManager.prefab_TNetDirectionArrow = Resources.Load<GameObject>("TNet/TNetDirectionArrow");
             gameManager.path_TNetItem = "TNet/TNetItem";
             manager.SetActive(true);

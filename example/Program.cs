@@ -6,6 +6,7 @@ using Assets.Game.Scripts;
 using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.TNetGame.Game.Player;
+using Assets.Game.Scripts.UI.TNetGame;
 using UnityEngine;
 
 namespace Example
@@ -124,6 +125,10 @@ namespace Example
             {
                 Console.WriteLine("[{0,5:0.0}s]   {1,-12} {2,-10} score {3,3}  at {4}", now, player.IsMine() ? "online, me" : "online",
                     player.GetCurrentStateID(), player.score, player.controller.myTransform.position);
+            }
+            foreach (UITNetGame hud in UnityEngine.Object.FindObjectsOfType<UITNetGame>())
+            {
+                Console.WriteLine("[{0,5:0.0}s]   online score {1}", now, hud.lab_Score.text);
             }
         }
     }

@@ -1,12 +1,10 @@
 using Assets.Game.Scripts;
-using Assets.Game.Scripts.TNetGame.Enumeration;
 using Assets.Game.Scripts.TNetGame.Game;
 using Assets.Game.Scripts.TNetGame.Game.Map;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using Assets.Game.Scripts.TNetGame.Game.Player.Buff;
 using Assets.Game.Scripts.TNetGame.Game.Player.State;
 using Assets.Game.Scripts.UI.TNetGame;
-using Example;
 using TNet;
 using UnityEngine;
 using Xunit;
@@ -53,9 +51,9 @@ namespace Tests
         {
             TNetPlayer player = joinMatch();
 
-            Assert.True(TNManager.isInChannel);
+            Assert.Equal(player, Assert.Single(Object.FindObjectsOfType<TNetPlayer>()));
             Assert.True(player.IsMine());
-            Assert.NotNull(Object.FindObjectsOfType<UITNetGame>()[0]);
+            Assert.Single(Object.FindObjectsOfType<UITNetGame>());
             Assert.Equal(player, Object.FindObjectsOfType<TNetDirectionArrow>()[0].tnetPlayer);
             Assert.False(TNetGameManager.IsPause());
         }
@@ -93,6 +91,8 @@ namespace Tests
         [Fact]
         public void ADeathScoresForTheLastColliderInPersonalMode()
         {
+            // With this seed the online button joins the first map, whose online scene plays the personal mode.
+            Random.InitState(0);
             TNetPlayer player = joinMatch();
             Vector3 position = player.controller.myRigidbody.position;
             TNetPlayer other = createOther(position + player.controller.myTransform.forward * 5);
@@ -110,9 +110,8 @@ namespace Tests
         [Fact]
         public void ADeathScoresForTheOtherTeamInTeamMode()
         {
-            PlaceholderMap.OnlineGameMode = TNetGameMode.TeamMode;
+            // With the test's seed the online button joins the second map, whose online scene plays the team mode.
             TNetPlayer player = joinMatch();
-            PlaceholderMap.OnlineGameMode = TNetGameMode.PersonalMode;
 
             player.controller.myRigidbody.position = new Vector3(100, -12, 100);
             RunUntil(() => player.GetCurrentStateID() == StateID.Death, 5);

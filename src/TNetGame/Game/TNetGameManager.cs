@@ -63,13 +63,15 @@ namespace Assets.Game.Scripts.TNetGame.Game
 
 		public static void RedTeamAddScore(int score) {
 			if (_Instance != null) {
-				_Instance.redTeamScore += score;
+				_Instance.RFC_RedTeamAddScore(score);
+				_Instance.tno.Send("RFC_RedTeamAddScore", Target.Others, score);
 			}
 		}
 
 		public static void BlueTeamAddScore(int score) {
 			if (_Instance != null) {
-				_Instance.blueTeamScore += score;
+				_Instance.RFC_BlueTeamAddScore(score);
+				_Instance.tno.Send("RFC_BlueTeamAddScore", Target.Others, score);
 			}
 		}
 
@@ -118,6 +120,16 @@ namespace Assets.Game.Scripts.TNetGame.Game
 			if (_Instance == this) {
 				_Instance = null;
 			}
+		}
+
+		[RFC]
+		public void RFC_RedTeamAddScore(int score) {
+			redTeamScore += score;
+		}
+
+		[RFC]
+		public void RFC_BlueTeamAddScore(int score) {
+			blueTeamScore += score;
 		}
 
 		[RCC]

@@ -1,4 +1,4 @@
-// The host's part: plays Unity's role for the game (registers the maps, creates the start object, advances frames, touches buttons).
+// The host's part: plays Unity's role for the game (registers the maps, creates the start object, advances frames, touches buttons, types).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,13 +7,14 @@ using Assets.Game.Scripts.PlayerLocal;
 using Assets.Game.Scripts.RaldaZo;
 using Assets.Game.Scripts.TNetGame.Game.Player;
 using Assets.Game.Scripts.UI.TNetGame;
+using ELROREL.UI;
 using UnityEngine;
 
 namespace Example
 {
     /// <summary>
-    /// Runs the game for the seconds given, pressing the named buttons at the given times:
-    /// <c>dotnet run --project example -- 30 but_Start@6 but_Up@8-12</c>.
+    /// Runs the game for the seconds given, pressing the named buttons and typing into the named input fields at the
+    /// given times: <c>dotnet run --project example -- 30 but_Start@6 but_Up@8-12</c>.
     /// </summary>
     public static class Program
     {
@@ -21,11 +22,12 @@ namespace Example
         {
             if (args.Length == 0)
             {
-                Console.WriteLine("usage: Example SECONDS [BUTTON@TIME | BUTTON@FROM-TO ...]");
+                Console.WriteLine("usage: Example SECONDS [BUTTON@TIME | BUTTON@FROM-TO | INPUT=TEXT@TIME ...]");
                 return 2;
             }
             float seconds = float.Parse(args[0], CultureInfo.InvariantCulture);
-            // BUTTON@TIME touches the button; BUTTON@FROM-TO holds it down from one time to the other.
+            // BUTTON@TIME touches the button; BUTTON@FROM-TO holds it down from one time to the other; INPUT=TEXT@TIME types
+            // the text into the input field.
             List<(float time, string button, bool? down)> presses = new List<(float, string, bool?)>();
             for (int i = 1; i < args.Length; i++)
             {
@@ -48,17 +50,28 @@ namespace Example
             new GameObject("GameStart").AddComponent<GameStart>();
 
             HashSet<UIBase> shown = new HashSet<UIBase>();
+            float now = 0;
+            UIManager.onOpen += (name, go) => PrintDialog(now, go);
             int frames = (int)(seconds / Time.fixedDeltaTime);
             for (int frame = 1; frame <= frames; frame++)
             {
                 Host.Step();
-                float now = frame * Time.fixedDeltaTime;
+                now = frame * Time.fixedDeltaTime;
                 for (int i = 0; i < presses.Count; i++)
                 {
                     if (presses[i].time <= now)
                     {
-                        Console.WriteLine("[{0,5:0.0}s] {1} {2}: {3}", now, presses[i].down == null ? "press" : presses[i].down.Value ? "hold" : "release",
-                            presses[i].button, Press(presses[i].button, presses[i].down) ? "done" : "no such button");
+                        string[] typing = presses[i].button.Split('=', 2);
+                        if (typing.Length == 2)
+                        {
+                            Console.WriteLine("[{0,5:0.0}s] type {1} into {2}: {3}", now, typing[1], typing[0],
+                                Type(typing[0], typing[1]) ? "done" : "no such input");
+                        }
+                        else
+                        {
+                            Console.WriteLine("[{0,5:0.0}s] {1} {2}: {3}", now, presses[i].down == null ? "press" : presses[i].down.Value ? "hold" : "release",
+                                presses[i].button, Press(presses[i].button, presses[i].down) ? "done" : "no such button");
+                        }
                         presses.RemoveAt(i--);
                     }
                 }
@@ -93,6 +106,35 @@ namespace Example
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// Sets the text of the active input field of that name, as typing on a keyboard would.
+        /// </summary>
+        private static bool Type(string name, string text)
+        {
+            foreach (UIInput input in UnityEngine.Object.FindObjectsOfType<UIInput>())
+            {
+                if (input.gameObject.name == name)
+                {
+                    input.value = text;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Prints the text of an alert or confirm box that opens.
+        /// </summary>
+        private static void PrintDialog(float now, GameObject go)
+        {
+            UIAlert alert = go.GetComponent<UIAlert>();
+            UIConfirm confirm = go.GetComponent<UIConfirm>();
+            if (alert != null || confirm != null)
+            {
+                Console.WriteLine("[{0,5:0.0}s] {1}: {2}", now, go.name, alert != null ? alert.lab_Text.text : confirm.lab_Text.text);
+            }
         }
 
         private static void PrintScreens(float now, HashSet<UIBase> shown)

@@ -125,15 +125,14 @@ namespace Example
         }
 
         /// <summary>
-        /// Prints the text of an alert or confirm box that opens.
+        /// Prints the text of an alert or confirm box (a confirm is an alert with a Cancel button) that opens.
         /// </summary>
         private static void PrintDialog(float now, GameObject go)
         {
-            UIAlert alert = go.GetComponent<UIAlert>();
-            UIConfirm confirm = go.GetComponent<UIConfirm>();
-            if (alert != null || confirm != null)
+            UIAlert dialog = go.GetComponent<UIAlert>();
+            if (dialog != null)
             {
-                Console.WriteLine("[{0,5:0.0}s] {1}: {2}", now, go.name, alert != null ? alert.lab_Text.text : confirm.lab_Text.text);
+                Console.WriteLine("[{0,5:0.0}s] {1}: {2}", now, go.name, dialog.lab_Text.text);
             }
         }
 

@@ -82,7 +82,8 @@ namespace Assets.Game.Scripts.TNetGame.Game
 		}
 
 		/// <summary>
-		/// The channel's scene has loaded: the local player is created through the RCC and the match starts.
+		/// The channel's scene has loaded: the local player is created through the RCC and the match
+		/// starts.
 		/// </summary>
 		protected void Start() {
 			BrushPoint bp = mapManager.RandomGetPlayerBrushPointByWeight();

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Assets.Game.Scripts;
 using Assets.Game.Scripts.RaldaZo;
-using ELROREL.Core;
 using ELROREL.UI;
 using Example;
 using TNet;

@@ -35,7 +35,7 @@ namespace UnityEngine
         public string menuName { get; set; }
     }
 
-    /// <summary>Hides a field in the inspector; the Resources loader never fills such a field with a placeholder.</summary>
+    /// <summary>Hides a field in the inspector.</summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {

@@ -96,6 +96,14 @@ namespace Tests
             RunUntil(() => !person.IsDeath(), 5);
             Assert.Equal(-1, person.life);
             Assert.Equal(GameFlow.RunGame, mode.flow);
+            // A spawn point of weight 0 is never picked.
+            BrushPoint[] points = mode.mapManager.brushPlayerPoints;
+            points[0].weight = 0;
+            mode.mapManager.totalWeight = 3;
+            for (int i = 0; i < 40; i++)
+            {
+                Assert.NotSame(points[0], mode.mapManager.RandomGetPlayerBrushPointByWeight());
+            }
 
             RunUntil(() => mode.flow == GameFlow.EndGame, 125);
             Assert.Equal(0, destroy.countdown);
@@ -254,6 +262,8 @@ namespace Tests
             }
             Assert.Equal(1, person.sizeLevel);
 
+            // Every car is held, so only the refill changes the count.
+            Player.GetPlayerList().ForEach(p => p.myController.myRigidbody.isKinematic = true);
             int left = foods.GetActiveFoodCount(name);
             Assert.True(left < count);
             RunUntil(() => foods.GetActiveFoodCount(name) > left, foods.interval + 1);

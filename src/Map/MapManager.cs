@@ -93,14 +93,14 @@ namespace Assets.Game.Scripts.Map
         /// <returns></returns>
         public BrushPoint RandomGetPlayerBrushPointByWeight()
         {
-            // The roll runs from 0 to totalWeight inclusive. With weights 1 and 3, rolls 0 and 1
-            // pick the first point and rolls 2 to 4 pick the second.
-            int maxWeight = Random.Range(0, totalWeight + 1);
+            // The roll runs from 0 to totalWeight minus 1. With weights 1 and 3, roll 0 picks the
+            // first point and rolls 1 to 3 pick the second; a point of weight 0 is never picked.
+            int maxWeight = Random.Range(0, totalWeight);
             int sumWeight = 0;
             for (int i = 0; i < brushPlayerPoints.Length; i++)
             {
                 sumWeight += brushPlayerPoints[i].weight;
-                if (maxWeight <= sumWeight)
+                if (maxWeight < sumWeight)
                 {
                     return brushPlayerPoints[i];
                 }

@@ -261,6 +261,14 @@ namespace Tests
                 Assert.DoesNotContain(food, foods.GetActiveFoodList(name));
             }
             Assert.Equal(1, person.sizeLevel);
+            // The giant and power buffs end back at the size level's scale, mass, steering and speed cap.
+            person.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.Giant);
+            person.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.Power);
+            person.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.NullBuff);
+            Assert.Equal(Vector3.one * 1.2f, person.myController.myTransform.localScale);
+            Assert.Equal(person.mass + 0.2f, person.myController.myRigidbody.mass);
+            Assert.Equal(128f, person.GetCurrentSteeringForce());
+            Assert.Equal(90f, person.GetCurrentMaxSQRVelocity());
 
             // Every car is held, so only the refill changes the count.
             Player.GetPlayerList().ForEach(p => p.myController.myRigidbody.isKinematic = true);

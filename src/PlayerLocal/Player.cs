@@ -972,7 +972,8 @@ namespace Assets.Game.Scripts.PlayerLocal
         /// </summary>
         public void PowerExit()
         {
-            _currentMaxSQRVelocity = MAX_SQR_VELOCITY;
+            // Back to the cap of the current size level, as AddSizeScore set it.
+            _currentMaxSQRVelocity = MAX_SQR_VELOCITY - MAX_SQR_VELOCITY * sizeLevel * 0.2F * 0.5F;
             _currentForwardForce = FORWARD_FORCE;
         }
         /// <summary>
@@ -981,7 +982,7 @@ namespace Assets.Game.Scripts.PlayerLocal
         public void GiantEnter()
         {
             // Double scale and mass, double driving forces, and four times the steering force.
-            // GiantExit restores the base constants.
+            // GiantExit restores the size level's values.
             myController.myTransform.localScale = new Vector3(2F, 2F, 2F);
             myController.myRigidbody.mass = mass * 2F;
             _currentForwardForce = 120F;
@@ -994,11 +995,12 @@ namespace Assets.Game.Scripts.PlayerLocal
         /// </summary>
         public void GiantExit()
         {
-            myController.myTransform.localScale = Vector3.one;
-            myController.myRigidbody.mass = mass;
+            // Back to the current size level's scale, mass and steering, as AddSizeScore set them.
+            myController.myTransform.localScale = Vector3.one + Vector3.one * (float)sizeLevel * 0.2F;
+            myController.myRigidbody.mass = mass + sizeLevel * 0.2F;
             _currentForwardForce = FORWARD_FORCE;
             _currentBackwardForce = BACKWARD_FORCE;
-            _currentSteeringForce = STEERING_FORCE;
+            _currentSteeringForce = STEERING_FORCE + STEERING_FORCE * sizeLevel * 0.6F;
         }
         /// <summary>
         /// Frozens enter.

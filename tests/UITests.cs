@@ -193,6 +193,22 @@ namespace Tests
             Assert.True(input.isJoystickControl);
             Assert.Equal(new Vector3(0, 1, 0), input.joystickDirection);
             Assert.Equal(0.5f, input.joystickIntensity);
+            // A stick a little to either side of the heading turns the car as hard either way.
+            Player person = BaseGameMode.Instance.personPlayer;
+            RunUntil(() => person.GetIsOnTheGround(), 3);
+            Rigidbody body = person.myController.myRigidbody;
+            float[] spins = new float[2];
+            for (int i = 0; i < 2; i++)
+            {
+                UIEventListener.Drag(joystick, new Vector2(i == 0 ? 2 : -4, 0));
+                body.rotation = Quaternion.identity;
+                body.angularVelocity = Vector3.zero;
+                Host.Step();
+                spins[i] = body.angularVelocity.y;
+            }
+            Assert.True(spins[0] > 0f);
+            Assert.Equal(-spins[0], spins[1], 3);
+            UIEventListener.Drag(joystick, new Vector2(2, 0));
             // Reversed controls mirror the stick without changing what is held.
             BaseGameMode.Instance.personPlayer.SetCurrentBuffID(Assets.Game.Scripts.PlayerLocal.Buff.BuffID.Reverse);
             Host.Run(0.1f);

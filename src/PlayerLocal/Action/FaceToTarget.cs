@@ -44,7 +44,7 @@ namespace Assets.Game.Scripts.PlayerLocal.Action
                     // way.
                     _isNeedReverse = player.GetCurrentBuffID() == BuffID.Reverse;
 
-                    if (_angleDifference <= 180f && !_isNeedReverse)
+                    if ((_angleDifference <= 180f) != _isNeedReverse)
                     {
                         // Adds torque only below the current max steering speed.
                         if (player.myController.myRigidbody.angularVelocity.y < player.GetCurrentMaxSteeringVelocity())

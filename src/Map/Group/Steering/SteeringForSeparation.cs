@@ -21,13 +21,8 @@ namespace Assets.Game.Scripts.Map.Group.Steering
                 _dis = _faceto.magnitude;
                 // Each neighbour pushes away with strength 1/distance, so one at 0.5 units adds 2
                 // and one at 4 units adds 0.25.
-                velocity += _faceto.normalized / _dis;
-                if (_dis < rejectDistance)
-                {
-                    // The multiplier scales the whole running sum, including pushes already added
-                    // from earlier neighbours, not just the close one.
-                    velocity *= rejectMultiplier;
-                }
+                // Within the reject distance only this neighbour's push is multiplied.
+                velocity += _faceto.normalized / _dis * (_dis < rejectDistance ? rejectMultiplier : 1);
             }
             return velocity * weight;
         }

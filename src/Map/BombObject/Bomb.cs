@@ -74,6 +74,12 @@ namespace Assets.Game.Scripts.Map.BombObject
                 Destroy(myGameObject);
             }
         }
+
+        private void OnDestroy()
+        {
+            // The material copy that the flashing made goes with the bomb.
+            Destroy(bombRenderer.material);
+        }
         #endregion
     }
 }

@@ -95,5 +95,11 @@ namespace Assets.Game.Scripts.TNetGame.Game.Map
 				DestroySelf();
 			}
 		}
+
+		protected void OnDestroy()
+		{
+			// The material copy that the blinking made goes with the bomb.
+			Destroy(bombRenderer.material);
+		}
 	}
 }

@@ -8,6 +8,6 @@ namespace Assets.Game.Scripts.Data
         /// <summary>
         /// Gold from the result screen's video ad.
         /// </summary>
-        public const int A = 2;
+        public const int ResultVideoAd = 2;
     }
 }

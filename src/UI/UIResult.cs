@@ -290,7 +290,7 @@ namespace Assets.Game.Scripts.UI
                             gbb.GetUIManager.OpenUI<UIResult>("UIResult").Reset();
                         });
 
-                        RaldaZoAdsHelper.Instance.StatisticsGoldAdd(rw, StatisticGoldAdd.A, string.Empty);
+                        RaldaZoAdsHelper.Instance.StatisticsGoldAdd(rw, StatisticGoldAdd.ResultVideoAd, string.Empty);
                     }
                     else
                     {                       

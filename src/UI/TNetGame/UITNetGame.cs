@@ -51,7 +51,7 @@ namespace Assets.Game.Scripts.UI.TNetGame
         /// </summary>
         public override void Reset()
         {
-            TNetInput.Rest();
+            TNetInput.Reset();
             bool isButton = GameLocalDataHelper.Instance.data.controlMode == 0;
             TNetInput.CONTROL_MODE = isButton ? ControlMode.Button : ControlMode.Joystick;
             joystick.myGameObject.SetActive(!isButton);
@@ -73,7 +73,7 @@ namespace Assets.Game.Scripts.UI.TNetGame
             UIEventListener.Get(but_Right).onPress -= onRightButtonPressHandler;
             joystick.onControlState -= onControlStateHandler;
             joystick.onControlJoystick -= onControlJoystickHandler;
-            TNetInput.Rest();
+            TNetInput.Reset();
             _Instance = null;
         }
 

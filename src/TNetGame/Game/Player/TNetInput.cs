@@ -30,7 +30,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 		/// <summary>
 		/// 复原
 		/// </summary>
-		public static void Rest() {
+		public static void Reset() {
 			// Clears every key and joystick value to its default. CONTROL_MODE is left as it is.
 			KEY_UP = KEY_DOWN = KEY_LEFT = KEY_RIGHT = false;
 			IS_JOYSTICK_CONTROL = false;

@@ -422,7 +422,7 @@ namespace Assets.Game.Scripts.PlayerLocal
         /// </summary>
         /// <param name="position">Start position.</param>
         /// <param name="rotation">Start rotation.</param>
-        public void InitPlayer(Vector3 position, Quaternion rotation, bool isComputer, string nickname, int score, int life, int lifeAdditional, AIModel ai)
+        public void InitPlayer(Vector3 position, Quaternion rotation, bool isComputer, string nickname, int score, int life, int lifeAdditional, AIModel aiModel)
         {
             this.isComputer = isComputer;
             this.nickname = nickname;
@@ -431,18 +431,18 @@ namespace Assets.Game.Scripts.PlayerLocal
             this.lifeAdditional = lifeAdditional;
             // Mass comes from the AIModel for human players too. It must be set before
             // ResetPlayer, which copies it to the rigidbody.
-            this.mass = ai.mass;
+            this.mass = aiModel.mass;
 
-            this.ai.isNeedDiscoveryItem = ai.isNeedDiscoveryItem;
-            this.ai.standbyMinTime = ai.standbyMinTime;
-            this.ai.standbyMaxTime = ai.standbyMaxTime;
-            this.ai.seekMinTime = ai.seekMinTime;
-            this.ai.seekMaxTime = ai.seekMaxTime;
-            this.ai.crashMinTime = ai.crashMinTime;
-            this.ai.crashMaxTime = ai.crashMaxTime;
-            this.ai.fleeProbability = ai.fleeProbability;
-            this.ai.fleeMinTime = ai.fleeMinTime;
-            this.ai.fleeMaxTime = ai.fleeMaxTime;
+            this.ai.isNeedDiscoveryItem = aiModel.isNeedDiscoveryItem;
+            this.ai.standbyMinTime = aiModel.standbyMinTime;
+            this.ai.standbyMaxTime = aiModel.standbyMaxTime;
+            this.ai.seekMinTime = aiModel.seekMinTime;
+            this.ai.seekMaxTime = aiModel.seekMaxTime;
+            this.ai.crashMinTime = aiModel.crashMinTime;
+            this.ai.crashMaxTime = aiModel.crashMaxTime;
+            this.ai.fleeProbability = aiModel.fleeProbability;
+            this.ai.fleeMinTime = aiModel.fleeMinTime;
+            this.ai.fleeMaxTime = aiModel.fleeMaxTime;
 
             ResetPlayer(position, rotation);
         }
@@ -758,12 +758,12 @@ namespace Assets.Game.Scripts.PlayerLocal
                 BrushPoint point = BaseGameMode.Instance.mapManager.RandomGetPlayerBrushPointByWeight();
                 // Random offset within the brush point's radius on the ground plane, where the
                 // circle's y maps to world z.
-                Vector2 vector2 = Random.insideUnitCircle * point.radius;
+                Vector2 offset = Random.insideUnitCircle * point.radius;
                 Vector3 position = point.position;
-                position.x += vector2.x;
+                position.x += offset.x;
                 // Spawned 6 units above the point so the car drops onto the map.
                 position.y += 6F;
-                position.z += vector2.y;
+                position.z += offset.y;
                 Quaternion rotation = Quaternion.Euler(point.eulerAngles);
                 ResetPlayer(position, rotation);
                 PlayBrushPlayerEffectAndSound(position);
@@ -796,7 +796,7 @@ namespace Assets.Game.Scripts.PlayerLocal
                     sizeScore = 0;
                     sizeLevel += 1;
                     // Scale grows by 0.2 per level, so level 5 is twice the base size.
-                    myController.myTransform.localScale = Vector3.one + Vector3.one * (float)sizeLevel * 0.2F;
+                    myController.myTransform.localScale = Vector3.one + Vector3.one * sizeLevel * 0.2F;
                     // Built from the base mass, not the rigidbody's current mass, so repeated
                     // level-ups do not compound.
                     myController.myRigidbody.mass = mass + sizeLevel * 0.2F;
@@ -925,10 +925,10 @@ namespace Assets.Game.Scripts.PlayerLocal
                 // example, a body at 90 with the joystick at 100 gives (360 - 90 + 100) % 360 =
                 // 10; the joystick at 0 gives 270.
                 _angleDifference = (360F - myController.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(new Vector3(joystickDirection.x, 0, joystickDirection.y)).eulerAngles.y) % 360F;
-                _angleThreshold = _angleDifference > 180F ? 360F - _angleDifference : _angleDifference;
+                _absoluteAngleDifference = _angleDifference > 180F ? 360F - _angleDifference : _angleDifference;
                 // Turning strength rises linearly with the angle and reaches full force at 8
                 // degrees: a difference of 4 gives 0.5, and 20 is capped to 1.
-                _angleIntensity = _angleThreshold / 8F;
+                _angleIntensity = _absoluteAngleDifference / 8F;
                 _angleIntensity = _angleIntensity > 1F ? 1F : _angleIntensity;
                 // A difference of up to 180 turns with positive torque about up; anything above
                 // turns the other way.
@@ -996,7 +996,7 @@ namespace Assets.Game.Scripts.PlayerLocal
         public void GiantExit()
         {
             // Back to the current size level's scale, mass and steering, as AddSizeScore set them.
-            myController.myTransform.localScale = Vector3.one + Vector3.one * (float)sizeLevel * 0.2F;
+            myController.myTransform.localScale = Vector3.one + Vector3.one * sizeLevel * 0.2F;
             myController.myRigidbody.mass = mass + sizeLevel * 0.2F;
             _currentForwardForce = FORWARD_FORCE;
             _currentBackwardForce = BACKWARD_FORCE;
@@ -1022,9 +1022,9 @@ namespace Assets.Game.Scripts.PlayerLocal
         }
 
         // Shared temporary variables.
-        private float _tempForce,_tempSteering,_angleDifference,_angleThreshold,_angleIntensity;
-        // Playing brush player interval.
-        private static float _PlayBrushInterval = 0F;
+        private float _tempForce,_tempSteering,_angleDifference,_absoluteAngleDifference,_angleIntensity;
+        // The time the brush player sound last played.
+        private static float _LastPlayBrushTime = 0F;
         /// <summary>
         /// Plays the brush player effect and sound.
         /// </summary>
@@ -1034,9 +1034,9 @@ namespace Assets.Game.Scripts.PlayerLocal
             GameObject.Instantiate(GlobalRes.Instance.Effect_BrushPlayer, position, Quaternion.identity);
             // The effect always spawns, but the sound plays at most once per 0.04 s across all
             // players, since the timestamp is static.
-            if (Time.time - _PlayBrushInterval > 0.04F)
+            if (Time.time - _LastPlayBrushTime > 0.04F)
             {
-                _PlayBrushInterval = Time.time;
+                _LastPlayBrushTime = Time.time;
                 gbb.GetSoundManager.PlayEF(GlobalRes.Instance.Sound_BrushPlayer, 1F, 1F);
             }
         }

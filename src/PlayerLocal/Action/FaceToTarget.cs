@@ -19,7 +19,7 @@ namespace Assets.Game.Scripts.PlayerLocal.Action
         public float angleThreshold;
 
         float _angleDifference;
-        float _angleThreshold;
+        float _absoluteAngleDifference;
 
         bool _isNeedReverse;
         public FaceToTarget(Player player, Vector3 targetPosition, float angleThreshold) : base(player)
@@ -36,9 +36,9 @@ namespace Assets.Game.Scripts.PlayerLocal.Action
                 _angleDifference = (360f - player.myController.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(targetPosition - player.myController.myRigidbody.position).eulerAngles.y) % 360f;
                 // Folds the yaw into 0 to 180. Example: 200 becomes 160. This value is then
                 // compared with the threshold.
-                _angleThreshold = _angleDifference > 180f ? 360f - _angleDifference : _angleDifference;
+                _absoluteAngleDifference = _angleDifference > 180f ? 360f - _angleDifference : _angleDifference;
 
-                if (_angleThreshold >= angleThreshold)
+                if (_absoluteAngleDifference >= angleThreshold)
                 {
                     // Under the Reverse buff the torque sign flips, so the player turns the other
                     // way.

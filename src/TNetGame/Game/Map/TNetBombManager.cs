@@ -39,11 +39,11 @@ namespace Assets.Game.Scripts.TNetGame.Game.Map
 						Assets.Game.Scripts.Map.BrushPoint positionPoint = TNetGameManager.GetInstance().mapManager.RandomGetPlayerBrushPointByWeight();
 						// Random point within the spawn point's radius, raised 12 units so the
 						// bomb falls in.
-						Vector2 publicVec2 = Random.insideUnitCircle * positionPoint.radius;
+						Vector2 offset = Random.insideUnitCircle * positionPoint.radius;
 						Vector3 location = positionPoint.position;
-						location.x += publicVec2.x;
+						location.x += offset.x;
 						location.y += 12;
-						location.z += publicVec2.y;
+						location.z += offset.y;
 						
 						// Created through the named RCC with the position as its sole argument.
 						TNManager.Instantiate(tno.channelID, "RCC_CreateTNetBomb", path_TNetBomb, false, new object[]{location});

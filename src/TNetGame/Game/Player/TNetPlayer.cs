@@ -237,11 +237,11 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 		/// </summary>
 		public void ResetTNetPlayerToRandomPosition() {
 			BrushPoint point = TNetGameManager.GetInstance().mapManager.RandomGetPlayerBrushPointByWeight();
-			Vector2 vector2 = Random.insideUnitCircle * point.radius;
+			Vector2 offset = Random.insideUnitCircle * point.radius;
 			Vector3 position = point.position;
-			position.x += vector2.x;
+			position.x += offset.x;
 			position.y += 6F;
-			position.z += vector2.y;
+			position.z += offset.y;
 			isFrozen = false;
 			isOutTheBoundary = false;
 			isOnTheGround = false;

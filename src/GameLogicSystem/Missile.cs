@@ -20,7 +20,7 @@ namespace Assets.Game.Scripts.GameLogicSystem
         /// The system that owns the pool; set when the system creates the missile.
         /// </summary>
         [HideInInspector]
-        public MissileSystem ms;
+        public MissileSystem missileSystem;
 
         public float readyMinTime;
         public float readyMaxTime;
@@ -100,7 +100,7 @@ namespace Assets.Game.Scripts.GameLogicSystem
                 _fsmSystem.currentState = null;
             }
             myGameObject.SetActive(false);
-            ms.ReturnMissile(this);
+            missileSystem.ReturnMissile(this);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace Assets.Game.Scripts.GameLogicSystem
                 list.Add(GetMissile());
             }
             // Every missile is taken out before any is returned, so each pass creates a new
-            // instance instead of reusing the same pooled one; Disappear presumably hands each
+            // instance instead of reusing the same pooled one; Disappear hands each
             // back to the pool.
             for (int i = list.Count-1; i >= 0; i--)
             {
@@ -122,9 +122,9 @@ namespace Assets.Game.Scripts.GameLogicSystem
 
         private Missile createNewMissile()
         {
-            var t = Instantiate(prefab_Missile).GetComponent<Missile>();
-            t.ms = this;
-            return t;
+            var missile = Instantiate(prefab_Missile).GetComponent<Missile>();
+            missile.missileSystem = this;
+            return missile;
         }
 
         public static Vector3 GetMapCenterPosition()

@@ -95,12 +95,12 @@ namespace Assets.Game.Scripts.Map
         {
             // The roll runs from 0 to totalWeight minus 1. With weights 1 and 3, roll 0 picks the
             // first point and rolls 1 to 3 pick the second; a point of weight 0 is never picked.
-            int maxWeight = Random.Range(0, totalWeight);
+            int roll = Random.Range(0, totalWeight);
             int sumWeight = 0;
             for (int i = 0; i < brushPlayerPoints.Length; i++)
             {
                 sumWeight += brushPlayerPoints[i].weight;
-                if (maxWeight < sumWeight)
+                if (roll < sumWeight)
                 {
                     return brushPlayerPoints[i];
                 }

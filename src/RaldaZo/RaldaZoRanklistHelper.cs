@@ -226,12 +226,12 @@ namespace Assets.Game.Scripts.RaldaZo
             if (string.IsNullOrEmpty(raldazo_Nickname))
             {
                 raldazo_Nickname = string.Empty;
-                string[] arr1 = Resources.Load<TextAsset>("Config/RaldaZo/firstnames").text.Split(',');
-                string[] arr2 = Resources.Load<TextAsset>("Config/RaldaZo/middlenames").text.Split(',');
-                string[] arr3 = Resources.Load<TextAsset>("Config/RaldaZo/lastnames").text.Split(',');
+                string[] firstNames = Resources.Load<TextAsset>("Config/RaldaZo/firstnames").text.Split(',');
+                string[] middleNames = Resources.Load<TextAsset>("Config/RaldaZo/middlenames").text.Split(',');
+                string[] lastNames = Resources.Load<TextAsset>("Config/RaldaZo/lastnames").text.Split(',');
                 // The integer Random.Range excludes its maximum, so each index stays within its
                 // array.
-                raldazo_Nickname = arr1[UnityEngine.Random.Range(0, arr1.Length)] + arr2[UnityEngine.Random.Range(0, arr2.Length)] + arr3[UnityEngine.Random.Range(0, arr3.Length)];
+                raldazo_Nickname = firstNames[UnityEngine.Random.Range(0, firstNames.Length)] + middleNames[UnityEngine.Random.Range(0, middleNames.Length)] + lastNames[UnityEngine.Random.Range(0, lastNames.Length)];
 
                 raldazo_Nickname = "YOU";
             }

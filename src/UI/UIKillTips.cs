@@ -35,10 +35,10 @@ namespace Assets.Game.Scripts.UI
             myTransform.parent = parent;
             myTransform.localScale = Vector3.one;
 
-            Vector3 v3 = Vector3.zero;
-            v3.x = Random.Range(leftTop.position.x, rightBottom.position.x);
-            v3.y = Random.Range(rightBottom.position.y, leftTop.position.y);
-            tween.from = v3;
+            Vector3 from = Vector3.zero;
+            from.x = Random.Range(leftTop.position.x, rightBottom.position.x);
+            from.y = Random.Range(rightBottom.position.y, leftTop.position.y);
+            tween.from = from;
             tween.to = to;
 
             this.callback = callback;

@@ -94,21 +94,21 @@ namespace Assets.Game.Scripts.UI
         }
 
         /// <summary>
-        /// status is the gold amount offered; zero or less hides the gold-box panel, a positive
+        /// gold is the gold amount offered; zero or less hides the gold-box panel, a positive
         /// value shows it as "+N" with its tween.
         /// </summary>
-        private void setGetGoldBoxActive(int status)
+        private void setGetGoldBoxActive(int gold)
         {
-            bool flag = status > 0;
+            bool hasGold = gold > 0;
             if (pan_GetGoldBox != null)
             {
-                pan_GetGoldBox.SetActive(flag);
+                pan_GetGoldBox.SetActive(hasGold);
             }
-            if (flag)
+            if (hasGold)
             {
                 if (pan_GetGoldBox != null && ptw_GetGoldBox != null)
                 {
-                    lab_GetGoldBox_Text.text = "+" + status + LanguageHelper.Instance.GetString("GOLD");
+                    lab_GetGoldBox_Text.text = "+" + gold + LanguageHelper.Instance.GetString("GOLD");
                     ptw_GetGoldBox.Play(true);
                 }
             }

@@ -44,7 +44,7 @@ namespace Assets.Game.Scripts.Effect
             {
                 // Blocks start around the centre and fly outwards and upwards.
                 Vector3 direction = (Random.insideUnitSphere + Vector3.up).normalized;
-                GameObject block = (GameObject)Instantiate(prefab_Block, myTransform.position + direction * size, Quaternion.identity);
+                GameObject block = Instantiate(prefab_Block, myTransform.position + direction * size, Quaternion.identity);
                 block.transform.SetParent(myTransform, true);
                 block.transform.localScale = Vector3.one * size;
                 block.GetComponent<Renderer>().material.color = color;

@@ -60,11 +60,10 @@ namespace Assets.Game.Scripts.Item
                 for (int i = 0; i < foodConfigDatas.Length; i++)
                 {
                     data = foodConfigDatas[i];
-                    // Despite the name this is the active count; the shortfall is count minus it.
-                    int lackCount = GetActiveFoodCount(data.prefab.name);
-                    if (lackCount < data.count)
+                    int activeCount = GetActiveFoodCount(data.prefab.name);
+                    if (activeCount < data.count)
                     {
-                        int newCount = data.count - lackCount;
+                        int newCount = data.count - activeCount;
                         // Each refill adds at most incrementLimit per kind, e.g. count 20, active
                         // 5, limit 4 gives 4 now and the rest on later refills.
                         newCount = (newCount > data.incrementLimit) ? data.incrementLimit : newCount;
@@ -160,7 +159,7 @@ namespace Assets.Game.Scripts.Item
         private Food createNewFood(string foodName)
         {
             FoodConfigData data = getFoodConfigData(foodName);
-            Food food = (Instantiate(data.prefab) as GameObject).GetComponent<Food>();
+            Food food = Instantiate(data.prefab).GetComponent<Food>();
             // Naming the instance after the prefab is what lets ReturnFood find the matching pool.
             food.myGameObject.name = foodName;
             food.foodManager = this;

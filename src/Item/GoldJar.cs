@@ -57,7 +57,7 @@ namespace Assets.Game.Scripts.Item
             {
                 position = firstPosition + span * i;
                 position += new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f));
-                var go = Instantiate(GlobalRes.Instance.Prefab_Gold, position, Quaternion.identity) as GameObject;
+                var go = Instantiate(GlobalRes.Instance.Prefab_Gold, position, Quaternion.identity);
                 go.GetComponent<Gold>().player = player;
             }
 

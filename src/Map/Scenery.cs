@@ -75,7 +75,7 @@ namespace Assets.Game.Scripts.Map
                 if (col.relativeVelocity.sqrMagnitude > brokenForce)
                 {
                     //销毁掉物体产生一个破损对象
-                    Broken broken = ((GameObject)Instantiate(GlobalRes.Instance.Effect_Broken, myRigidbody.position, Quaternion.identity)).GetComponent<Broken>();
+                    Broken broken = Instantiate(GlobalRes.Instance.Effect_Broken, myRigidbody.position, Quaternion.identity).GetComponent<Broken>();
                     // The object is replaced by a break effect at its rigidbody position and then
                     // destroyed.
                     broken.blockSpeed = blockSpeed;

@@ -251,7 +251,7 @@ namespace Assets.Game.Scripts.UI
 
             // Walks the running total; the first car whose range holds the roll wins. An empty
             // pool makes the total zero and returns 0.
-            int randomArae = 0;
+            int rangeStart = 0;
             // Int Range excludes the top, so the roll lies in 0 to totalWeight minus 1 and always
             // lands in some car's range.
             int randomValue = Random.Range(0, totalWeight);
@@ -259,14 +259,14 @@ namespace Assets.Game.Scripts.UI
             for (int j = 0; j < randomweights.Length; j++)
             {
                 currentValue += randomweights[j].weight;
-                if (randomValue >= randomArae && randomValue < currentValue)
+                if (randomValue >= rangeStart && randomValue < currentValue)
                 {
                     finallyId = randomweights[j].id;
                     break;
                 }
                 else
                 {
-                    randomArae = currentValue;
+                    rangeStart = currentValue;
                 }
             }
 
@@ -460,8 +460,7 @@ namespace Assets.Game.Scripts.UI
         {
             if (!state)
             {
-                UIShop ui = ELROREL.Core.gbb.GetUIManager.OpenUI<UIShop>("UIShop");
-                ui.SwitchUI(UIShopOpenType.Gold);
+                gbb.GetUIManager.OpenUI<UIShop>("UIShop").SwitchUI(UIShopOpenType.Gold);
             }
         }
     }

@@ -172,7 +172,7 @@ namespace Assets.Game.Scripts.UI
 
         private void addUIRanklistItem(int rankIndex, int rank, UserRankData urd)
         {
-            UIRanklistItem item = ((GameObject)UnityEngine.Object.Instantiate(prefab_UIRanklistItem)).GetComponent<UIRanklistItem>();
+            UIRanklistItem item = UnityEngine.Object.Instantiate(prefab_UIRanklistItem).GetComponent<UIRanklistItem>();
             item.Reset(rank.ToString(), urd.nickname, urd.value, rankIndex);
             uiRanklistItems.Add(item);
             grid.AddChild(item.myTransform);

@@ -74,7 +74,7 @@ namespace UnityEngine
             }
             foreach (Transform child in st.children)
             {
-                ((GameObject)CopyTree(child.gameObject, map)).transform.AttachRaw(copy.transform);
+                CopyTree(child.gameObject, map).transform.AttachRaw(copy.transform);
             }
             return copy;
         }

@@ -57,8 +57,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Map
 		[RCC]
 		public static GameObject RCC_CreateTNetBomb(GameObject prefab, Vector3 position)
 		{
-			TNetBomb tmpBomb = Instantiate(prefab, position, Quaternion.identity).GetComponent<TNetBomb>();
-			return tmpBomb.myGameObject;
+			return Instantiate(prefab, position, Quaternion.identity).GetComponent<TNetBomb>().myGameObject;
 		}
 
 		[RFC]

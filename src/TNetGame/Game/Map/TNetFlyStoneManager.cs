@@ -65,7 +65,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Map
 		/// <returns>飞石的“myGameObject”</returns>
 		[RCC]
 		public static GameObject RCC_CreateTNetFlyStone(GameObject prefab, Vector3 position, Vector3 angle) {
-			GameObject go = (GameObject)GameObject.Instantiate(prefab, position, Quaternion.Euler(angle));
+			GameObject go = GameObject.Instantiate(prefab, position, Quaternion.Euler(angle));
 			TNetFlyStone tNetFlyStone = go.GetComponent<TNetFlyStone>();
 			return tNetFlyStone.myGameObject;
 		}

@@ -47,9 +47,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player
 		/// </summary>
 		public void UpdateIntervalEntityTime(TNetPlayer tnetPlayer, float time) {
 			// Creates the entry if it is missing, so this call never fails for a new player.
-			IntervalEntity entity = GetIntervalEntity(tnetPlayer);
-
-			entity.time = time;
+			GetIntervalEntity(tnetPlayer).time = time;
 		}
 
 		/// <summary>

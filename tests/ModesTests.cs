@@ -65,7 +65,7 @@ namespace Tests
             // A kill by the person scores when its kill tip ends, and raises the anger.
             Player computer = Player.GetPlayerList().Find(p => p.isComputer);
             Kill(computer, person);
-            Assert.Equal(20, AngrySystem.Instance.currentAngryValue);
+            Assert.Equal(AngrySystem.ANGRY_VALUE_UP, AngrySystem.Instance.currentAngryValue);
             RunUntil(() => mode.score == 1, 5);
             // A fourth computer comes while fewer than four are alive.
             RunUntil(() => Player.GetPlayerList().Count == 4, 3);
@@ -158,7 +158,7 @@ namespace Tests
             Player victim = players.FindLast(p => p.isComputer);
             Player killer = players.Find(p => p.isComputer && p != victim);
             Kill(victim, killer);
-            Assert.Equal(1, killer.score);
+            Assert.Equal(IOMode.KILL_SCORE, killer.score);
             RunUntil(() => !victim.IsDeath(), 5);
             Assert.Contains(victim, Player.GetPlayerList());
 
@@ -188,7 +188,7 @@ namespace Tests
             {
                 AngrySystem.Instance.AngryValueUp();
             }
-            Assert.Equal(100, AngrySystem.Instance.currentAngryValue);
+            Assert.Equal(AngrySystem.MAX_ANGRY_VALUE, AngrySystem.Instance.currentAngryValue);
             Host.Step();
             Assert.Equal(bar.barWidth, bar.spr_AngryBar.width);
             Assert.True(bar.gam_AngryFull.activeSelf);
@@ -220,7 +220,7 @@ namespace Tests
         [Fact]
         public void AMissileWaitsFliesExplodesAndGoesBackToThePool()
         {
-            BaseGameMode mode = Start(GameModeType.DestroyMode);
+            Start(GameModeType.DestroyMode);
             MissileSystem system = Get<MissileSystem>();
             Player target = Player.GetPlayerList().Find(p => p.isComputer);
             target.myController.myRigidbody.isKinematic = true;

@@ -243,7 +243,7 @@ namespace Assets.Game.Scripts.GameMode
         {
             // At an anger value of exactly 100, any collision involving the human player triggers
             // the anger operation and skips the normal knockback, sound and effects.
-            if ( AngrySystem.Instance.currentAngryValue==100)
+            if ( AngrySystem.Instance.currentAngryValue==AngrySystem.MAX_ANGRY_VALUE)
             {
                 if (!ci.playerA.isComputer|| !ci.playerB.isComputer)
                 {
@@ -277,8 +277,8 @@ namespace Assets.Game.Scripts.GameMode
                 // then only a 10% chance.
                 if (ci.collisionA.relativeVelocity.sqrMagnitude>=ci.playerA.GetCurrentMaxSQRVelocity()&&UnityEngine.Random.value<0.1f)
                 {
-                    var t = Instantiate(GlobalRes.Instance.Effect_CollisionBig, ci.collisionA.contacts[0].point, Quaternion.identity).GetComponent<CarPart>();
-                    t.SetColor((UnityEngine.Random.value<0.5f?ci.playerA:ci.playerB).myController.mainColor);
+                    var carPart = Instantiate(GlobalRes.Instance.Effect_CollisionBig, ci.collisionA.contacts[0].point, Quaternion.identity).GetComponent<CarPart>();
+                    carPart.SetColor((UnityEngine.Random.value<0.5f?ci.playerA:ci.playerB).myController.mainColor);
 
                     if (!ci.playerA.isComputer || !ci.playerB.isComputer)
                     {
@@ -313,7 +313,7 @@ namespace Assets.Game.Scripts.GameMode
                 {
                     // A squared distance of 1,000,000 means the player is 1000 units from the
                     // world origin; this check runs every 6 seconds.
-                    if (p.myController.myRigidbody.position.sqrMagnitude>= 1000000f)
+                    if (p.myController.myRigidbody.position.sqrMagnitude>= MapManager.SQR_MAX_BOUNDARY)
                     {
                         DiePlayer(p);
                     }
@@ -627,8 +627,7 @@ namespace Assets.Game.Scripts.GameMode
             int carID = GlobalRes.Instance.GetRandomCarModel().id;
             BrushPoint bp = mapManager.brushPlayerPoints[pointID];
             AIModel ai = GlobalRes.Instance.AIModels[0];
-            Player p= CreateNewPlayer(carID, bp.position, Quaternion.Euler(bp.eulerAngles), true, string.Empty, 0, 1,0, ai);
-            return p;
+            return CreateNewPlayer(carID, bp.position, Quaternion.Euler(bp.eulerAngles), true, string.Empty, 0, 1,0, ai);
         }
 
         public Player SimpleRandomCreateNewComputerPlayer(AIModel ai)

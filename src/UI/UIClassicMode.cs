@@ -62,8 +62,8 @@ namespace Assets.Game.Scripts.UI
             guid_Arrow.SetActive(GameLocalDataHelper.Instance.data.guid < 2);
             // Mode arrows are hidden until a game has been played, so a first-time player starts
             // with the stored mode.
-            but_LeftArrow.SetActive(!(GameLocalDataHelper.Instance.data.games == 0));
-            but_RightArrow.SetActive(!(GameLocalDataHelper.Instance.data.games == 0));
+            but_LeftArrow.SetActive(GameLocalDataHelper.Instance.data.games != 0);
+            but_RightArrow.SetActive(GameLocalDataHelper.Instance.data.games != 0);
         }
 
         public override void Dispose()

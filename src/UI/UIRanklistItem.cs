@@ -54,9 +54,9 @@ namespace Assets.Game.Scripts.UI
                     Model.RankData rdata = RankHelper.Instance.GetRankData(currentRank);
                     spr_Rank.spriteName = rdata.spriteName;
                     spr_Rank.MakePixelPerfect();
-                    // Language 2 picks the Chinese rank name; every other language falls back to
+                    // Chinese picks the Chinese rank name; every other language falls back to
                     // English.
-                    lab_Rank.text = GameLocalDataHelper.Instance.data.language == 2 ? rdata.name_CN : rdata.name_EN;
+                    lab_Rank.text = GameLocalDataHelper.Instance.data.language == LanguageType.CN ? rdata.name_CN : rdata.name_EN;
                     lab_Star.text = currentRankCurrentStar.ToString() + LanguageHelper.Instance.GetString("star");
                     break;
             }            

@@ -45,7 +45,7 @@ namespace Assets.Game.Scripts.PlayerLocal.AIState
             {
                 // The flee roll happens before opponent or item checks, so fear wins over
                 // everything else.
-                if ((UnityEngine.Random.value < ai.fleeProbability))
+                if (UnityEngine.Random.value < ai.fleeProbability)
                 {
                     ai.PerformTransition(AITransitionID.Fear);
                 }

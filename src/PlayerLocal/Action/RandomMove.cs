@@ -47,14 +47,14 @@ namespace Assets.Game.Scripts.PlayerLocal.Action
                 }
             }
           
-            // Never finishes by itself; the caller decides when to stop.
+            // Reports done on every tick, as Forward does; the caller decides when to stop.
             return true;
         }
         void change()
         {
             _timer = 0;
             _duration =Random.Range(0.5f,1.5f);
-            _isChange = Random.value < 0.5f ? true : false;
+            _isChange = Random.value < 0.5f;
         }
     }
 }

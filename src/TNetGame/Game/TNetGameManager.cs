@@ -54,7 +54,7 @@ namespace Assets.Game.Scripts.TNetGame.Game
 		/// With no manager the match counts as paused, as BaseGameMode.IsPause does.
 		/// </summary>
 		public static bool IsPause() {
-			return _Instance == null ? true : _Instance._isPause;
+			return _Instance == null || _Instance._isPause;
 		}
 
 		public static TNetGameMode GetGameMode() {

@@ -36,7 +36,7 @@ namespace UnityEngine
                 float ez;
                 if (Math.Abs(sinX) > 0.99999f)
                 {
-                    ex = (float)Math.PI / 2f * Math.Sign(sinX);
+                    ex = Mathf.PI / 2f * Math.Sign(sinX);
                     ey = (float)Math.Atan2(2f * (w * y - x * z), 1f - 2f * (y * y + z * z));
                     ez = 0f;
                 }

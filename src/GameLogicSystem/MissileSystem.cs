@@ -36,8 +36,7 @@ namespace Assets.Game.Scripts.GameLogicSystem
                 list.Add(GetMissile());
             }
             // Every missile is taken out before any is returned, so each pass creates a new
-            // instance instead of reusing the same pooled one; Disappear hands each
-            // back to the pool.
+            // instance instead of reusing the same pooled one; Disappear hands each back to the pool.
             for (int i = list.Count-1; i >= 0; i--)
             {
                 list[i].Disappear();

@@ -39,8 +39,7 @@ namespace Assets.Game.Scripts.TNetGame.Game.Player.Buff
 				// 发生碰撞的角色不是自己，是自己的角色
 				if (targetTNetPlayer != buff.tnetPlayer && targetTNetPlayer.IsMine()) {
 					// Each client only pushes players it owns, so the client simulating that body
-					// applies the push once. 3 is the cooldown in seconds before
-					// another push.
+					// applies the push once. 3 is the cooldown in seconds before another push.
 					targetTNetPlayer.AddExternalForce(buff.tnetPlayer, getFanForce(targetTNetPlayer.controller.myRigidbody.position), 3f);	// 施加气流，3秒内无法对角色施加新的气流
 				}
 			} else {
